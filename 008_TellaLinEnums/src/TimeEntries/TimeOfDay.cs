@@ -1,0 +1,9 @@
+namespace TellaLin.Enums.TimeEntries
+{
+    public enum TimeOfDay
+    {
+        Morning,
+        Midday,
+        Evening,
+    }
+}

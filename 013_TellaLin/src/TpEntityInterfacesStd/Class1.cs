@@ -1,0 +1,9 @@
+namespace TpEntityInterfacesStd
+{
+    /// <summary>
+    /// Empty placeholder type.
+    /// </summary>
+    public class Class1
+    {
+    }
+}
