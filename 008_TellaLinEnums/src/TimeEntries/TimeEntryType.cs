@@ -49,5 +49,9 @@ namespace TellaLin.Enums.TimeEntries
         /// <strong>13</strong>: counting as work time
         /// </summary>
         OnCallService,
+        Correction,
+        Demitted,
+        Continued,
+        Refused,
     }
 }

@@ -25,7 +25,7 @@ namespace TellaLin.Dao.Core
         {
             switch (leaveCalculation)
             {
-                case LeaveCalculation.None:
+                case LeaveCalculation.Days:
                     return null;
                 case LeaveCalculation.Hours:
                     return value;
@@ -52,7 +52,7 @@ namespace TellaLin.Dao.Core
         {
             switch (leaveCalculation)
             {
-                case LeaveCalculation.None:
+                case LeaveCalculation.Days:
                     return backingLeaveAsDays;
                 case LeaveCalculation.Hours:
                     // A zero or negative leavePerDay, or missing hours, gives 0 instead of

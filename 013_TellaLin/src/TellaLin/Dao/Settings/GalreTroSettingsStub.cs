@@ -41,7 +41,7 @@ namespace TellaLin.Dao.Settings
         {
             get
             {
-                return viewingSystem == ViewingSystem.ViewingSystem100;
+                return viewingSystem == ViewingSystem.System100;
             }
         }
 
@@ -49,7 +49,7 @@ namespace TellaLin.Dao.Settings
         {
             get
             {
-                return viewingSystem == ViewingSystem.ViewingSystem60;
+                return viewingSystem == ViewingSystem.System60;
             }
         }
 

@@ -26,37 +26,37 @@ namespace TellaLin.Dao.TimeEntries
 
             switch (timeFrame)
             {
-                case TimeEntrySearchTimeFrame.Forever:
+                case TimeEntrySearchTimeFrame.AllEntries:
                     // Forever is expressed as MinValue for both bounds, matching the unset value
                     // used by SetDefault.
                     logoffTime = logonTime = DateTime.MinValue;
                     break;
-                case TimeEntrySearchTimeFrame.ThisYear:
+                case TimeEntrySearchTimeFrame.CurrentYear:
                     logonTime = new DateTime(day.Year, 1, 1);
                     // Inclusive end date: the last day of the year, not the first day of the next
                     // one.
                     logoffTime = logonTime.Value.AddYears(1).AddDays(-1);
                     break;
-                case TimeEntrySearchTimeFrame.ThisMonth:
+                case TimeEntrySearchTimeFrame.CurrentMonth:
                     logonTime = new DateTime(day.Year, day.Month, 1);
                     logoffTime = logonTime.Value.AddMonths(1).AddDays(-1);
                     break;
-                case TimeEntrySearchTimeFrame.ThisWeek:
+                case TimeEntrySearchTimeFrame.CurrentWeek:
                     logonTime = TimeHelper.PreviousWeekday(DayOfWeek.Monday, day.Date);
                     // Sunday ends the week that starts on the Monday found above.
                     logoffTime = TimeHelper.NextWeekday(DayOfWeek.Sunday, logonTime.Value);
                     break;
-                case TimeEntrySearchTimeFrame.LastWeek:
+                case TimeEntrySearchTimeFrame.PreviousWeek:
                     // Steps back seven days first, then finds that week's Monday.
                     logonTime = TimeHelper.PreviousWeekday(DayOfWeek.Monday, day.Date.AddDays(-7));
                     logoffTime = TimeHelper.NextWeekday(DayOfWeek.Sunday, logonTime.Value);
                     break;
-                case TimeEntrySearchTimeFrame.LastMonth:
+                case TimeEntrySearchTimeFrame.PreviousMonth:
                     logonTime = thisMonth.AddMonths(-1);
                     // Example: in March this gives 1 February to the last day of February.
                     logoffTime = thisMonth.AddDays(-1);
                     break;
-                case TimeEntrySearchTimeFrame.LastYear:
+                case TimeEntrySearchTimeFrame.PreviousYear:
                     var firstOfYear = new DateTime(day.Year, 1, 1);
                     logonTime = firstOfYear.AddYears(-1);
                     logoffTime = logonTime.Value.AddYears(1).AddDays(-1);
@@ -66,20 +66,20 @@ namespace TellaLin.Dao.TimeEntries
                     logonTime = day.AddDays(-30);
                     logoffTime = day;
                     break;
-                case TimeEntrySearchTimeFrame.Last3Months:
+                case TimeEntrySearchTimeFrame.Last3Month:
                     // Covers the three whole months before the current one and excludes the
                     // current month.
                     logonTime = thisMonth.AddMonths(-3);
                     logoffTime = thisMonth.AddDays(-1);
                     break;
-                case TimeEntrySearchTimeFrame.Last6Months:
+                case TimeEntrySearchTimeFrame.Last6Month:
                     logonTime = thisMonth.AddMonths(-6);
                     logoffTime = thisMonth.AddDays(-1);
                     break;
                 case TimeEntrySearchTimeFrame.Today:
                     logonTime = logoffTime = day;
                     break;
-                case TimeEntrySearchTimeFrame.Custom:
+                case TimeEntrySearchTimeFrame.UserDefined:
                     return;
 
                 default:
@@ -115,9 +115,9 @@ namespace TellaLin.Dao.TimeEntries
             filter.LogonTime = DateTime.MinValue;            
             filter.FirstModificationTime = DateTime.MinValue;
             filter.LastModificationTime = DateTime.MinValue;            
-            filter.Payment = TimeEntrySearchPayment.Paid;
-            filter.TimeFrame = TimeEntrySearchTimeFrame.Custom;
-            filter.Confidentiality = Confidentiality.Normal;
+            filter.Payment = TimeEntrySearchPayment.PaidEntries;
+            filter.TimeFrame = TimeEntrySearchTimeFrame.UserDefined;
+            filter.Confidentiality = Confidentiality.Public;
             filter.ShowWorkingTime = true;
             filter.IsOnSite = null;
             filter.EnhanceWithAuditTrail = false;

@@ -23,7 +23,7 @@ namespace TellaLin.Dao.TimeEntries
         {
             // Only default work entries are recalculated; for any other usage the stored
             // WorkTime100 is returned unchanged.
-            if (entry.Usage == TimeEntryType.Default)
+            if (entry.Usage == TimeEntryType.WorkTime)
             {
                 entry.Duration100 = DurationTimeSpan(entry).TotalHours;
                 // Work time is clamped at zero, so breaks and cut time longer than the duration
@@ -118,7 +118,7 @@ namespace TellaLin.Dao.TimeEntries
             
             switch (viewingSystem)
             {
-                case ViewingSystem.HourMinute:
+                case ViewingSystem.System60:
 
                     var ts = TimeHelper.ToTimeSpan(time);
 
@@ -132,7 +132,7 @@ namespace TellaLin.Dao.TimeEntries
                         + Math.Abs(ts.Minutes).ToString("00");
                     break;
 
-                case ViewingSystem.HourDecimal:
+                case ViewingSystem.System100:
                     // Uses the current culture's decimal separator, for example 7.25 may print as
                     // "7,25".
                     t = time.ToString("0.00");
@@ -167,7 +167,7 @@ namespace TellaLin.Dao.TimeEntries
             {
                 switch (viewingSystem)
                 {
-                    case ViewingSystem.HourMinute:
+                    case ViewingSystem.System60:
 
                         // Accepts "h:mm" or a bare hour count; three or more parts parse as zero.
                         string[] td = time.Split(':');
@@ -178,7 +178,7 @@ namespace TellaLin.Dao.TimeEntries
                         t = ts.TotalHours;
                         break;
 
-                    case ViewingSystem.HourDecimal:
+                    case ViewingSystem.System100:
                         // Parses with the UI culture, which is not the same culture ToString
                         // formats with.
                         t = double.Parse(time, System.Threading.Thread.CurrentThread.CurrentUICulture);
@@ -202,8 +202,8 @@ namespace TellaLin.Dao.TimeEntries
         {
             // A null entry means not logged in; a break start later than the break end means a
             // break is still open.
-            return activeEntry == null ? TimeEntryLoggingState.NotLoggedIn : 
-                activeEntry.BreakStartTime.Ticks > activeEntry.BreakEndTime.Ticks ? TimeEntryLoggingState.InBreak : TimeEntryLoggingState.LoggedIn;
+            return activeEntry == null ? TimeEntryLoggingState.NoActiveEntry : 
+                activeEntry.BreakStartTime.Ticks > activeEntry.BreakEndTime.Ticks ? TimeEntryLoggingState.BreakTimeLogging : TimeEntryLoggingState.WorkTimeLogging;
         }
 
         /// <summary>
@@ -237,13 +237,13 @@ namespace TellaLin.Dao.TimeEntries
             var s = ""; //Arbeit
             switch (type)
             {
-                case TimeEntryType.Default:
+                case TimeEntryType.WorkTime:
                     s = "";
                     break;
-                case TimeEntryType.BankHoliday:
+                case TimeEntryType.OfficialBankHoliday:
                     s = "F";
                     break;
-                case TimeEntryType.SickLeave:
+                case TimeEntryType.Sickness:
                     s = "U";
                     break;
                 case TimeEntryType.Leave:
@@ -252,7 +252,7 @@ namespace TellaLin.Dao.TimeEntries
                 case TimeEntryType.SpecialLeave:
                     s = "S";
                     break;
-                case TimeEntryType.Overtime:
+                case TimeEntryType.TakeOvertime:
                     s = "B";
                     break;
                 case TimeEntryType.Correction:
@@ -280,17 +280,17 @@ namespace TellaLin.Dao.TimeEntries
             switch (usage)
             {
                 case "":
-                    return TimeEntryType.Default;
+                    return TimeEntryType.WorkTime;
                 case "F":
-                    return TimeEntryType.BankHoliday;
+                    return TimeEntryType.OfficialBankHoliday;
                 case "U":
-                    return TimeEntryType.SickLeave;
+                    return TimeEntryType.Sickness;
                 case "K":
                     return TimeEntryType.Leave;
                 case "S":
                     return TimeEntryType.SpecialLeave;
                 case "B":
-                    return TimeEntryType.Overtime;
+                    return TimeEntryType.TakeOvertime;
                 case "X":
                     return TimeEntryType.Correction;
                 case "C":
@@ -302,7 +302,7 @@ namespace TellaLin.Dao.TimeEntries
                 case "R":
                     return TimeEntryType.Refused;
                 default:
-                    return TimeEntryType.Default;
+                    return TimeEntryType.WorkTime;
             }
         }
     }

@@ -1,0 +1,6 @@
+namespace TellaLin.Dao.Core
+{
+    public interface ISearchCriteria
+    {
+    }
+}
