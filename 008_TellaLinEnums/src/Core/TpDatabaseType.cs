@@ -1,0 +1,9 @@
+namespace TellaLin.Enums.Core
+{
+    public enum TpDatabaseType
+    {
+        Unknown,
+        Access,
+        SqlServer
+    }
+}

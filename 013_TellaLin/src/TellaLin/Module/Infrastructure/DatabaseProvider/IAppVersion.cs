@@ -1,0 +1,7 @@
+namespace TellaLin.Module.Infrastructure.DatabaseProvider
+{
+    public interface IAppVersion
+    {
+        string Version { get; }
+    }
+}
