@@ -147,7 +147,7 @@ namespace TpCommand
 			if (!Thread.CurrentPrincipal.IsInRole("core@administrate"))
 				throw new NoSufficientRightsException();
 
-			foreach (IUser user in userService.SearchAuthorizedUsers(connection, new UserSearchStub { UserAccountType = UserAccountType.EmployeeAndLeader }))
+			foreach (IUser user in userService.SearchAuthorizedUsers(connection, new UserSearchStub { UserAccountType = UserAccountType.UserAccount }))
 			{
 				Console.WriteLine("Neuberechnen der Daten für: " + user.SaveAsName);
 				try
@@ -447,6 +447,7 @@ namespace TpCommand
 			Console.WriteLine(GetKnownParameter("pwd").HelpText);
 			Console.WriteLine(GetKnownParameter("identity").HelpText);
 			Console.WriteLine(GetKnownParameter("project").HelpText);
+			Console.WriteLine(GetKnownParameter("task").HelpText);
 			Console.WriteLine(GetKnownParameter("desc").HelpText);
 			Console.WriteLine("");
 			Console.WriteLine(GetKnownParameter("start").HelpText);
@@ -460,6 +461,7 @@ namespace TpCommand
 			Console.WriteLine(GetKnownParameter("file").HelpText);
 			Console.WriteLine(GetKnownParameter("importmode").HelpText);
 			Console.WriteLine(GetKnownParameter("encoding").HelpText);
+			Console.WriteLine(GetKnownParameter("recalcAll").HelpText);
 		}
 
 		IParameter GetKnownParameter(string content)
@@ -517,14 +519,14 @@ namespace TpCommand
 						case LicensingState.Test:
 							if (daysLeft <= 10 && !licenseExpiredShowed)
 							{
-								ApplicationHelper.ShowInformation(parent, reader, Resources.TestLicense, ApplicationHelper.GetProductLabel(ProductLine.AN), daysLeft.ToString(CultureInfo.InvariantCulture));
+								ApplicationHelper.ShowInformation(parent, reader, Resources.TestLicense, ApplicationHelper.GetProductLabel(ProductLine.TellaLinPro), daysLeft.ToString(CultureInfo.InvariantCulture));
 								licenseExpiredShowed = true;
 							}
 							break;
 
 						case LicensingState.Ok:
 							licensingService.RegisterUsers(connection, users);
-							repeat = true;
+							repeat = false;
 							break;
 
 						case LicensingState.TestExpired:

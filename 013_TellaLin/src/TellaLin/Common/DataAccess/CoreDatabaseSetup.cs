@@ -1,3 +1,5 @@
+using System.Globalization;
+using PrilaVia.Utils;
 using PrilaVia.Utils.Logging;
 using TellaLin.Dao;
 using TellaLin.Enums.Core;
@@ -8,6 +10,9 @@ namespace TellaLin.Common.DataAccess
     public class CoreDatabaseSetup : DatabaseUpdateBase
     {
         public const string MODULE_KEY = "Core";
+
+        /// <summary>How long a database without a verified licence may be used.</summary>
+        public const int TRIAL_DAYS = 30;
 
         public CoreDatabaseSetup(ITechLogService techLogService)
             : base(MODULE_KEY, techLogService)
@@ -20,8 +25,15 @@ namespace TellaLin.Common.DataAccess
 
         protected override string GetPostSqlScript(TpDatabaseType dbType) => null;
 
+        /// <summary>Records the end of the trial that starts with the new database.</summary>
         protected override void InternalUpdate(ITellaLinConnection connection, ref int currentStep)
         {
+            using (var transaction = new Transaction(this, connection))
+            {
+                var trialEnd = TimeHelper.Today.AddDays(TRIAL_DAYS).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+                transaction.Mapper.FlatSave(new Setting { Key = Setting.TRIAL_END, Value = trialEnd });
+                transaction.Commit();
+            }
         }
 
         protected override string UpdateToVersion => "1.00";

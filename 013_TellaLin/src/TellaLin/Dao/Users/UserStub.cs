@@ -15,5 +15,9 @@ namespace TellaLin.Dao.Users
         public string UserName { get; set; }
         public string UserCode { get; set; }
         public string LogonName { get; set; }
+
+        /// <summary>"Name (logon)", or the one of them that is set.</summary>
+        public static string GetSaveAsName(string userName, string logonName)
+            => string.IsNullOrEmpty(userName) ? logonName : string.IsNullOrEmpty(logonName) ? userName : $"{userName} ({logonName})";
     }
 }

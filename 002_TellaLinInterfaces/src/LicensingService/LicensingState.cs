@@ -1,0 +1,12 @@
+namespace TellaLin.Interfaces.LicensingService
+{
+    public enum LicensingState
+    {
+        InitError,
+        Ok,
+        Grace,
+        Test,
+        TestExpired,
+        Expired
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace TellaLin.Core.Services.Core.Dto
+{
+    [DataContract]
+    public class EntityDto
+    {
+        [DataMember]
+        public Guid Id { get; set; }
+    }
+}
