@@ -228,6 +228,8 @@ namespace TpCommand
 			if (projectName == null)
 			{
 				project = projectService.LoadProject(connection, projectService.GetDefaultProjectId(connection), false);
+				if (project == null)
+					throw new NotSupportedException(string.Format(reader.GetRegisteredString(this, Resources.ProjectNotFound), TellaLin.Enums.Projects.ProjectDefaults.DEFAULT_PROJECT));
 			}
 			else
 			{
@@ -305,6 +307,11 @@ namespace TpCommand
 		void StartBreakTime()
 		{
 			ValidateConnection();
+			if (loggingService.LoadActiveTimeEntry(connection, GetUserId()) == null)
+			{
+				Console.WriteLine(String.Format(reader.GetRegisteredString(this, Resources.NoActiveTimeEntry), identity ?? principal));
+				return;
+			}
 			loggingService.StartBreakTimeLogging(connection, GetUserId());
 			IActiveTimeEntry timeEntry = loggingService.LoadActiveTimeEntry(connection, GetUserId());
 			Console.Write(reader.GetRegisteredString(this, Resources.StartBreakTime), principal);
