@@ -45,12 +45,33 @@ namespace TellaLin.Business
 
         public void CheckProjectRange(ITellaLinConnection connection, List<ITimeEntry> timeEntries)
         {
-            throw new NotSupportedException();
+            using (var mapper = CreateMapper(connection))
+                foreach (var entry in timeEntries)
+                {
+                    var project = mapper.FlatLoad(typeof(Project), entry.ProjectId) as Project;
+                    if (project == null)
+                        continue;
+                    var end = project.EndDate == DateTime.MinValue ? DateTime.MaxValue : project.EndDate;
+                    if (entry.LogonTime.Date < project.StartDate.Date || entry.LogonTime.Date > end.Date)
+                        throw new ProjectRangeException(project.ProjectName, entry.LogonTime, project.StartDate, project.EndDate);
+                }
         }
 
         public void CheckProjectMaxWorkingTime(ITellaLinConnection connection, List<ITimeEntry> timeEntries)
         {
-            throw new NotSupportedException();
+            using (var mapper = CreateMapper(connection))
+            {
+                var stored = mapper.Query<TimeEntry>().ToList();
+                foreach (var group in timeEntries.GroupBy(e => e.ProjectId))
+                {
+                    var project = mapper.FlatLoad(typeof(Project), group.Key) as Project;
+                    if (project?.MaxWorkingTime == null)
+                        continue;
+                    var workingTime = stored.Where(e => e.ProjectId == group.Key).Sum(e => e.WorkTime100) + group.Sum(e => e.WorkTime100);
+                    if (workingTime > project.MaxWorkingTime.Value)
+                        throw new ProjectMaxWorkingTimeException(project.ProjectName, project.MaxWorkingTime.Value, workingTime);
+                }
+            }
         }
 
         internal static IProject ToProject(Project project, List<ProjectTask> tasks)

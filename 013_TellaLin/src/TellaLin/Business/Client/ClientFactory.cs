@@ -1,5 +1,6 @@
 using PrilaVia.Utils.IoC;
 using TellaLin.ClientInterfaces.ConfigurationProvider;
+using TellaLin.ClientInterfaces.ExportService;
 
 namespace TellaLin.Business.Client
 {
@@ -8,6 +9,7 @@ namespace TellaLin.Business.Client
         public static void InitBindings()
         {
             IoC.Kernel.Bind<IGalreTroGuiProvider>().To<GalreTroGuiProvider>().InSingletonScope();
+            IoC.Kernel.Bind<ITimeEntryExportService>().To<TimeEntryExportService>().InSingletonScope();
         }
 
         public static IGalreTroGuiProvider GalreTroGuiProvider => IoC.Kernel.Get<IGalreTroGuiProvider>();
