@@ -661,7 +661,7 @@ namespace TellaLin.Ralnevo
                 {
                     // The upload request is set before the devices are loaded, so the returned
                     // list already shows the new request.
-                    DeviceManagementService.SetServiceRequest(connection, ServiceRequest.UploadAll, IpConnectionType.Active, IpConnectionType.SemiAutomatic);
+                    DeviceManagementService.SetServiceRequest(connection, ServiceRequest.UploadAll, new[] { IpConnectionType.Active, IpConnectionType.SemiAutomatic });
                     IEnumerable<IDevice> devices = DeviceManagementService.LoadAllDevices(connection);
                     result = devices.Select(log => log.ToDeviceDto()).ToList();
                 });

@@ -43,5 +43,9 @@ namespace TellaLin.Enums.Users
         /// <strong>6</strong>: User is human resource. 
         /// </summary>
         HumanResource = 6,
+        TeamLeader = 7,
+        GroupDirector = 8,
+        GranularRights = 9,
+        Unknown = 10,
     }
 }

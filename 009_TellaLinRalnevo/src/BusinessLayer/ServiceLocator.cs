@@ -4,7 +4,6 @@ using PrilaVia.Utils.Registry;
 using TellaLin.Ralnevo.BusinessLayer.Interfaces;
 using TellaLin.Ralnevo.BusinessLayer.ServiceImplementation;
 using TellaLin.Ralnevo.DataAccessLayer;
-using TellaLin.Ralnevo.DataAccessLayer.AppSettings;
 using TellaLin.Ralnevo.DataAccessLayer.Database;
 using TellaLin.Ralnevo.DataAccessLayer.Device;
 using TellaLin.Ralnevo.DataAccessLayer.Updates;
@@ -17,10 +16,9 @@ namespace TellaLin.Ralnevo.BusinessLayer
     using System;
     using PrilaVia.Utils.IoC;
     using PrilaVia.Utils.Registry;
-    using Core.Wcf.Client;
-    using Core.Wcf.Client.SummaryService;
+    using TellaLin.Core.Wcf.Client;
+    using TellaLin.Core.Wcf.Client.SummaryService;
     using DataAccessLayer;
-    using DataAccessLayer.AppSettings;
     using DataAccessLayer.Database;
     using DataAccessLayer.Device;
     using DataAccessLayer.Updates;
@@ -34,7 +32,7 @@ namespace TellaLin.Ralnevo.BusinessLayer
         {
             IoC.Kernel
                .Bind<IRegistry>()
-               .To<RalnevoSection>()
+               .To<AppSettings.RalnevoSection>()
                .WhenInjectedInto<AppSettings>();
 
             IoC.Kernel

@@ -78,7 +78,7 @@ namespace TellaLin.Ralnevo.BusinessLayer
         public IEnumerable<IUpdateService> GetUpdateServices()
         {
             var appKey = ClientSection.GetValue<string>("ApplicationKey", string.Empty);
-            if (string.IsNullOrEmpty(appKey) || ProductLineHelper.ToProductLine(appKey) != ProductLine.Ralnevo8000)
+            if (string.IsNullOrEmpty(appKey) || ProductLineHelper.ToProductLine(appKey) != ProductLine.TellaLinPro)
             {
                 return new List<IUpdateService>();
             }

@@ -5,6 +5,7 @@ using PrilaVia.Utils;
 using TellaLin.Ralnevo.DataAccessLayer.Database;
 using TellaLin.Ralnevo.DataAccessLayer.Device;
 using TellaLin.Ralnevo.Enums;
+using Infotext = TellaLin.Ralnevo.DataAccessLayer.Device.Infotext;
 
 namespace TellaLin.Ralnevo.DataAccessLayer
 {

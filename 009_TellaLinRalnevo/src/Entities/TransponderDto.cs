@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Services.Core.Dto;
 using TellaLin.Ralnevo.Enums;
-using TellaLin.Ralnevo.TellaLin.Ralnevo.Client.Resources;
+using TellaLin.Ralnevo.Client.Resources;
 
 namespace TellaLin.Ralnevo.Entities
 {

@@ -194,5 +194,9 @@ namespace TellaLin.Ralnevo.Enums
         /// A raised temperature was logged.
         /// </summary>
         TemperatureRaised = 2000,
+
+        GateLocked = 2001,
+
+        FuelAvailable = 2002,
     }
 }

@@ -159,7 +159,9 @@ namespace PrilaVia.Utils
         public static bool AreNotNullAndNotEmpty(this IEnumerable values) => values != null && values.GetEnumerator().MoveNext();
 
         /// <summary>Breaks the text into lines of at most width characters, at spaces where it can.</summary>
-        public static IEnumerable<string> WordWrap(this string text, int width)
+        public static string WordWrap(this string text, int width) => string.Join("\n", WrapLines(text, width));
+
+        private static IEnumerable<string> WrapLines(string text, int width)
         {
             foreach (var paragraph in (text ?? string.Empty).Replace("\r", "").Split('\n'))
             {

@@ -21,7 +21,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.Core
                 return "---";
             switch (viewingSystem)
             {
-                case ViewingSystem.DecimalPlaces:
+                case ViewingSystem.System60:
                     // Absolute values are used so the sign is written once in front and not inside
                     // the minutes; without showSign negative values show no sign at all.
                     var hours = (int)Math.Abs(time.TotalHours);
@@ -30,7 +30,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.Core
                     if (postfix != null)
                         convert += " " + postfix;
                     return convert;
-                case ViewingSystem.Decimal:
+                case ViewingSystem.System100:
                     if (!String.IsNullOrEmpty(postfix))
                         return $"{(showSign ? value : Math.Abs(value)):0.00}" + " " + postfix;
                     return Math.Round((double)(showSign ? value : Math.Abs(value)), 2);

@@ -1,4 +1,5 @@
 using PrilaVia.Utils;
+using IoC = PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
 using MoreLinq;
 using System;
@@ -458,7 +459,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
         {
             var authentication = AuthentificationHelper.CreateAuthentication(customerToken);
 
-            var userSearch = new UserSearchDto { UserFiltering = UserFiltering.Authorized };
+            var userSearch = new UserSearchDto { UserFiltering = UserFiltering.AllUser };
             AutoResetEvent autoReset = new AutoResetEvent(false);
             Exception returnedError = null;
 
@@ -590,11 +591,11 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
 
             // Get all projects that have an ExlusiveUser AND are valid now
             var exlusiveUserProjects = projects
-                .Where(p => p.IsValidForReferenceDate(TimeHelper.Today) && p.ProjectAvailability == ProjectAvailability.ExlusiveUser)
+                .Where(p => p.IsValidForReferenceDate(TimeHelper.Today) && p.ProjectAvailability == ProjectAvailability.AvailableForSelected)
                 .ToList();
 
             var availableForAllProjects = projects
-                .Where(p => p.IsValidForReferenceDate(TimeHelper.Today) && p.ProjectAvailability == ProjectAvailability.AvailableForAllUsers)
+                .Where(p => p.IsValidForReferenceDate(TimeHelper.Today) && p.ProjectAvailability == ProjectAvailability.AvailableForAll)
                 .ToList();
 
             List<ProjectData> projectDataList = new List<ProjectData>();
@@ -698,11 +699,11 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
 
             // Get all projects that have an ExlusiveUser AND are valid now
             var exlusiveUserProjects = projects
-                .Where(p => p.IsValidForReferenceDate(TimeHelper.Today) && p.ProjectAvailability == ProjectAvailability.ExlusiveUser)
+                .Where(p => p.IsValidForReferenceDate(TimeHelper.Today) && p.ProjectAvailability == ProjectAvailability.AvailableForSelected)
                 .ToList();
 
             var availableForAllProjects = projects
-                .Where(p => p.IsValidForReferenceDate(TimeHelper.Today) && p.ProjectAvailability == ProjectAvailability.AvailableForAllUsers)
+                .Where(p => p.IsValidForReferenceDate(TimeHelper.Today) && p.ProjectAvailability == ProjectAvailability.AvailableForAll)
                 .ToList();
 
             List<ProjectData> projectDataList = new List<ProjectData>();
@@ -1291,7 +1292,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
 
             AuthenticationService.Invoke(s =>
             {
-                userProfiles = s.SearchAuthorizedUsers(out fault, authentication, new UserSearchDto { UserFiltering = UserFiltering.Authorized })
+                userProfiles = s.SearchAuthorizedUsers(out fault, authentication, new UserSearchDto { UserFiltering = UserFiltering.AllUser })
                                ?? new List<UserProfileDto>();
             });
 
@@ -1406,12 +1407,12 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
             foreach (var account in transponderList)
             {
                 deviceBalances.Add(new Balance(account.TransponderId, translatedStunden +
-                    TimeConverter.ConvertTimeSpan(account.WorktimeInMonth, ViewingSystem.Sexagesimal, translatedHours, true, true)?.ToString()));
+                    TimeConverter.ConvertTimeSpan(account.WorktimeInMonth, ViewingSystem.System60, translatedHours, true, true)?.ToString()));
 
                 if (account.TotalOvertimeUntilToday.HasValue)
                 {
                     deviceBalances.Add(new Balance(account.TransponderId, translatedGleitzeit +
-                       TimeConverter.ConvertTimeSpan(account.TotalOvertimeUntilToday.Value, ViewingSystem.Sexagesimal, translatedHours, true, true)?.ToString()));
+                       TimeConverter.ConvertTimeSpan(account.TotalOvertimeUntilToday.Value, ViewingSystem.System60, translatedHours, true, true)?.ToString()));
                 }
 
                 if (account.UnplannedLeaveDaysInYear.HasValue)
@@ -1492,7 +1493,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
             {
                 UsePaging = false,
                 EnrichWithTasks = true,
-                ProjectLifeCycle = ProjectLifeCycle.Production,
+                ProjectLifeCycle = ProjectLifeCycle.Active,
                 InTimeFrame = true
             };
 

@@ -186,7 +186,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
             List<UserLogonDto> logon = null;
             AuthenticationService.Invoke(a => result = StaticServiceCallHelper.SecuredWebCall(a as System.ServiceModel.ICommunicationObject, out errorMsg, () => logon = a.SearchUserLogons(out fault, authentication, new UserSearchDto
             {
-                UserFiltering = TellaLin.Enums.Users.UserFiltering.OnlyActive,
+                UserFiltering = TellaLin.Enums.Users.UserFiltering.SelfDefined,
                 UserIds = new[] { rawDataset.UserId }
             })));
             // Only active users are searched. If the lookup fails or finds nobody, the logon name
@@ -952,7 +952,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
                             {
                                 var loggedUsers = authService.SearchAuthorizedUsers(out fault, authentication, new UserSearchDto
                                 {
-                                    UserFiltering = TellaLin.Enums.Users.UserFiltering.OnlyActive,
+                                    UserFiltering = TellaLin.Enums.Users.UserFiltering.SelfDefined,
                                     UserIds = messages.Select(m => m.UserId).ToArray()
                                 });
                                 if (loggedUsers == null || !loggedUsers.Any())
@@ -1279,7 +1279,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
                 }
                 else if (endOfBusinessTrip.TimeOfDay < endEvening)
                 {
-                    endTimeOfDay = TimeOfDay.Afternoon;
+                    endTimeOfDay = TimeOfDay.Midday;
                 }
                 else
                 {

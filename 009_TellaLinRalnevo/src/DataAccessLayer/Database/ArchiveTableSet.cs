@@ -90,6 +90,8 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
 
         public bool ProjectBarcodeNotFound { get; set; }
 
+        public DateTime Created { get; set; }
+
         public DateTime? Processed { get; set; }
 
         public string Error { get; set; }

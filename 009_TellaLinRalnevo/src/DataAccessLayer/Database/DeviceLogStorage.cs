@@ -41,7 +41,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
         {
             TechLogService.LogMethodInvocation(GetType(), "SearchDeviceLog", search);
             search = search ?? new DeviceLogStub();
-            using (var provider = new Linq.LinqProvider(connection))
+            using (var provider = new LinqProvider(connection))
             {
                 var query = provider.DeviceLogs;
 
@@ -60,7 +60,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
                 if (!string.IsNullOrEmpty(search.Connection))
                     query = query.Where(log => log.Connection == search.Connection);
 
-                if (search.UploadType != UploadType.NotDefined)
+                if (search.UploadType != UploadType.Undefined)
                     query = query.Where(log => log.UploadType == search.UploadType);
 
                 // Materialised before the provider is disposed, as the query would fail once the

@@ -7,7 +7,6 @@ using PrilaVia.Utils.Logging;
 using TellaLin.Common.DataAccess;
 using TellaLin.Common.DataAccess.Mappings;
 using TellaLin.Dao;
-using TellaLin.Ralnevo.DataAccessLayer.Database.Linq;
 using TellaLin.Ralnevo.Enums;
 
 namespace TellaLin.Ralnevo.DataAccessLayer.Database
@@ -49,7 +48,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
                     query = query.Where(device => device.ServiceRequest == deviceSearch.ServiceRequest);
                 if (!string.IsNullOrEmpty(deviceSearch.IpAddress))
                     query = query.Where(device => device.IpAddress == deviceSearch.IpAddress);
-                if (deviceSearch.IpConnectionType != IpConnectionType.None)
+                if (deviceSearch.IpConnectionType != IpConnectionType.Undefined)
                     query = query.Where(device => device.IpConnectionType == deviceSearch.IpConnectionType);
                 if (!string.IsNullOrEmpty(deviceSearch.Description))
                     query = query.Where(device =>

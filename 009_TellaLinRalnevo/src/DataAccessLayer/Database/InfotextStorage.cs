@@ -43,8 +43,8 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
             {
                 var getMatchingInfotexts = properties.Infotexts;
 
-                // InfoType.None means no filter on the type.
-                if (infotextSearch.InfoType != InfoType.None)
+                // InfoType.Undefined means no filter on the type.
+                if (infotextSearch.InfoType != InfoType.Undefined)
                 {
                     getMatchingInfotexts = getMatchingInfotexts.Where(info => info.InfoType == infotextSearch.InfoType);
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using PrilaVia.Data;
 using PrilaVia.Data.Linq;
-using PrilaVia.Data.Util;
 using TellaLin.Common.DataAccess;
 using TellaLin.Dao;
 

@@ -135,7 +135,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
                 }
 
                 // None means any usage.
-                if (search.Usage != TimeEntryUsage.None)
+                if (search.Usage != TimeEntryUsage.Undefined)
                 {
                     query = query.Where(t => t.Usage == search.Usage);
 

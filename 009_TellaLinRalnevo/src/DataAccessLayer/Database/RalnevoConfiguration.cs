@@ -5,7 +5,6 @@ using System.Linq;
 using TellaLin.Common.DataAccess;
 using TellaLin.Common.DataAccess.Mappings;
 using TellaLin.Dao;
-using TellaLin.Ralnevo.DataAccessLayer.Database.Linq;
 using TellaLin.Ralnevo.DataAccessLayer.Mappings;
 
 namespace TellaLin.Ralnevo.DataAccessLayer.Database

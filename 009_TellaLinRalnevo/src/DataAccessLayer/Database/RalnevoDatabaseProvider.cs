@@ -1,5 +1,4 @@
 using PrilaVia.Data;
-using PrilaVia.Data.Repository;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,16 +1,13 @@
 using PrilaVia.Data.Linq;
 using PrilaVia.Utils;
 using PrilaVia.Utils.Logging;
-using ExtensionMethods;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using TellaLin.Common.DataAccess;
 using TellaLin.Dao;
 using TellaLin.Dao.Core;
-using TellaLin.Ralnevo.DataAccess.Mapping;
 using TellaLin.Ralnevo.Enums;
-using TellaLin.Ralnevo.Interfaces;
 
 namespace TellaLin.Ralnevo.DataAccessLayer.Database
 {

@@ -3,7 +3,6 @@ using PrilaVia.Utils.Logging;
 using Ralnevo;
 
 using TellaLin.Ralnevo.Enums;
-using TellaLin.Ralnevo.Interfaces;
 
 using System;
 using System.Collections.Generic;
@@ -13,7 +12,6 @@ using System.Text;
 using System.IO;
 using System.Collections.Specialized;
 using TellaLin.Ralnevo.Entities;
-using PrilaVia.Utils.Specialized;
 
 namespace TellaLin.Ralnevo.DataAccessLayer.Device
 {
@@ -800,7 +798,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Device
                     throw new ListImportFailedException(tableName, error.ToString());
                 }
             }
-            catch (ListImportException ex)
+            catch (ListImportFailedException ex)
             {
                 logService.LogException(GetType(), ex);
                 throw;

@@ -1,0 +1,8 @@
+namespace TellaLin.Ralnevo.TpRalnevoBusinessLayer.BusinessLayer.Resources
+{
+    /// <summary>The module's error texts.</summary>
+    public static class DfExceptions
+    {
+        public static string DeviceWithIpNotFound => "No device answers at {0}.";
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace TellaLin.Module.Infrastructure.Configuration
+{
+    public interface IMandantenConfigHandler
+    {
+        IEnumerable<IMandantenConfiguration> GetAllMandantenConfigs();
+    }
+}
