@@ -1,14 +1,10 @@
-// Stands in for the TellaLin application server: it does the host's part and no more. On start it reads
-// the mandants (customer token = connection string) from section [Mandants] of TellaLin\TellaLin.ini below
-// the common application data folder and brings each mandant's database up to date.
+// Stands in for the TellaLin application server: it does the host's part and no more. Its settings are in
+// TellaLin\TellaLin.ini below the common application data: the mandants in [Mandants] (customer token =
+// connection string), Port (8733) and SystemCulture (de) in [ApplicationServer]. It brings each mandant's
+// database up to date, serves the Ralnevo module on http://127.0.0.1:<Port>/RalneVoService.svc and stays
+// up until it is stopped.
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using PrilaVia.Utils.IoC;
-using PrilaVia.Utils.Registry;
-using TellaLin.Common.DataAccess;
-using TellaLin.Module.Infrastructure.UpdateService;
+using System.Threading;
 
 namespace AppServer
 {
@@ -18,10 +14,12 @@ namespace AppServer
         {
             try
             {
-                foreach (var mandant in Mandants())
+                using (var host = Host.Start())
                 {
-                    UpdateDatabase(mandant.Value, new[] { new CoreDatabaseSetup(IoC.TechLogService) });
-                    Console.WriteLine($"Mandant {mandant.Key}: database ready.");
+                    foreach (var mandant in Host.Mandants)
+                        Console.WriteLine($"Mandant {mandant.CustomerToken}: database ready.");
+                    Console.WriteLine($"Ralnevo service at {host.BaseAddresses[0]}");
+                    Thread.Sleep(Timeout.Infinite);
                 }
                 return 0;
             }
@@ -30,31 +28,6 @@ namespace AppServer
                 Console.Error.WriteLine(e.Message);
                 return 1;
             }
-        }
-
-        /// <summary>The mandants of the ini file: customer token -> connection string.</summary>
-        public static Dictionary<string, string> Mandants()
-        {
-            var file = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, @"TellaLin\TellaLin.ini", "Mandants", false).FileName;
-            var result = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            if (!File.Exists(file))
-                return result;
-            var inSection = false;
-            foreach (var line in File.ReadAllLines(file).Select(l => l.Trim()))
-            {
-                if (line.StartsWith("["))
-                    inSection = line.Equals("[Mandants]", StringComparison.OrdinalIgnoreCase);
-                else if (inSection && line.IndexOf('=') > 0)
-                    result[line.Substring(0, line.IndexOf('=')).Trim()] = line.Substring(line.IndexOf('=') + 1).Trim();
-            }
-            return result;
-        }
-
-        /// <summary>Runs, in order, each update step whose check answers true.</summary>
-        public static void UpdateDatabase(string connectionString, IEnumerable<IUpdateService> updates)
-        {
-            foreach (var update in updates.Where(u => u.CheckUpdateVersion(connectionString)))
-                update.Update(connectionString);
         }
     }
 }

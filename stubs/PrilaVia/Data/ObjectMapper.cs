@@ -137,7 +137,7 @@ namespace PrilaVia.Data
             }
             catch (SqliteException e)
             {
-                throw new SqlCoreException(e.Message + " in: " + sql, e);
+                throw new SqlCoreException(e.Message.Replace("\n", " ") + " in: " + sql, e);
             }
         }
 
@@ -161,7 +161,7 @@ namespace PrilaVia.Data
             }
             catch (SqliteException e)
             {
-                throw new SqlCoreException(e.Message + " in: " + sql, e);
+                throw new SqlCoreException(e.Message.Replace("\n", " ") + " in: " + sql, e);
             }
             return rows;
         }

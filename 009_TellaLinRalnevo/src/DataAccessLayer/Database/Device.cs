@@ -61,7 +61,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
         [PropertyName("COM_PORT")]
         public int ComPort { get; set; }
 
-        [DefaultValue(34800)]
+        [DefaultValue(38400)]
         [PropertyName("BAUD")]
         public int BaudRate { get; set; }
 

@@ -24,8 +24,12 @@ namespace TellaLin.Business
         }
 
         public void StartWorkTimeLogging(ITellaLinConnection connection, Guid userId, Guid projectId, Guid taskId, Guid customerId, string description)
+            => StartWorkTimeLogging(connection, userId, projectId, taskId, customerId, description, TimeHelper.Now());
+
+        /// <summary>As StartWorkTimeLogging, at the time that a terminal booked.</summary>
+        public void StartWorkTimeLogging(ITellaLinConnection connection, Guid userId, Guid projectId, Guid taskId, Guid customerId, string description, DateTime logonTime)
         {
-            Change(connection, userId, (mapper, active, now) =>
+            Change(connection, userId, logonTime, (mapper, active, now) =>
             {
                 if (active == null)
                     mapper.FlatSave(new ActiveTimeEntry { UserId = userId, LogonTime = now, ProjectId = projectId, TaskId = taskId, CustomerId = customerId, Description = description });
@@ -36,7 +40,7 @@ namespace TellaLin.Business
 
         public void StartBreakTimeLogging(ITellaLinConnection connection, Guid userId)
         {
-            Change(connection, userId, (mapper, active, now) =>
+            Change(connection, userId, TimeHelper.Now(), (mapper, active, now) =>
             {
                 if (active == null || active.GetTimeEntryLoggingState() == TimeEntryLoggingState.BreakTimeLogging)
                     return;
@@ -47,7 +51,7 @@ namespace TellaLin.Business
 
         public void CommitLogging(ITellaLinConnection connection, Guid userId)
         {
-            Change(connection, userId, (mapper, active, now) =>
+            Change(connection, userId, TimeHelper.Now(), (mapper, active, now) =>
             {
                 if (active == null)
                     return;
@@ -60,9 +64,13 @@ namespace TellaLin.Business
         }
 
         public void EndLogging(ITellaLinConnection connection, Guid userId, out TimeSpan? overtime)
+            => EndLogging(connection, userId, TimeHelper.Now(), out overtime);
+
+        /// <summary>As EndLogging, at the time that a terminal booked.</summary>
+        public void EndLogging(ITellaLinConnection connection, Guid userId, DateTime logoffTime, out TimeSpan? overtime)
         {
             overtime = null;
-            Change(connection, userId, (mapper, active, now) =>
+            Change(connection, userId, logoffTime, (mapper, active, now) =>
             {
                 if (active == null)
                     return;
@@ -73,7 +81,7 @@ namespace TellaLin.Business
 
         public void CancelLogging(ITellaLinConnection connection, Guid userId)
         {
-            Change(connection, userId, (mapper, active, now) =>
+            Change(connection, userId, TimeHelper.Now(), (mapper, active, now) =>
             {
                 if (active != null)
                     mapper.Delete(active);
@@ -82,11 +90,11 @@ namespace TellaLin.Business
 
         private static ActiveTimeEntry Active(ObjectMapper mapper, Guid userId) => mapper.Query<ActiveTimeEntry>().FirstOrDefault(a => a.UserId == userId);
 
-        private void Change(ITellaLinConnection connection, Guid userId, Action<ObjectMapper, ActiveTimeEntry, DateTime> change)
+        private void Change(ITellaLinConnection connection, Guid userId, DateTime now, Action<ObjectMapper, ActiveTimeEntry, DateTime> change)
         {
             using (var transaction = new Transaction(this, connection))
             {
-                change(transaction.Mapper, Active(transaction.Mapper, userId), TimeHelper.Now());
+                change(transaction.Mapper, Active(transaction.Mapper, userId), now);
                 transaction.Commit();
             }
         }

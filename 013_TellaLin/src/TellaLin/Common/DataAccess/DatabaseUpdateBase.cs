@@ -49,7 +49,7 @@ namespace TellaLin.Common.DataAccess
         /// <summary>Logs a failed statement; execution stops unless an override says to go on.</summary>
         protected virtual void LogSqlScriptFile(string sql, SqlCoreException exception, out bool continueExecution)
         {
-            TechLogService.LogException(GetType(), exception);
+            TechLogService.LogError(GetType(), exception.Message);
             continueExecution = false;
         }
 

@@ -1,0 +1,1 @@
+-- The initial data of the Ralnevo module: none, its settings fall back to their defaults until saved.

@@ -1,0 +1,110 @@
+// Stands in for the TellaLin application server: the host's part. It binds what the host gives its modules,
+// finds the modules through their MEF exports, brings the mandants' databases up to date and opens the
+// Ralnevo service through its service host factory.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition.Hosting;
+using System.Globalization;
+using System.Linq;
+using System.ServiceModel;
+using System.Threading;
+using Ninject;
+using PrilaVia.Utils.IoC;
+using PrilaVia.Utils.Logging;
+using PrilaVia.Utils.Registry;
+using AppServer.CoreServices;
+using TellaLin.Common.DataAccess;
+using TellaLin.Core.Services.AuthenticationService;
+using TellaLin.Core.Wcf.Client;
+using TellaLin.Module.Infrastructure.Configuration;
+using TellaLin.Module.Infrastructure.UpdateService;
+using TellaLin.Ralnevo;
+using TellaLin.Ralnevo.BusinessLayer;
+using TellaLin.Ralnevo.Mappings;
+
+namespace AppServer
+{
+    public static class Host
+    {
+        private class ServiceFactory : RalnevoServiceFactory
+        {
+            public ServiceHost Create(Uri address) => CreateServiceHost(typeof(RalneVoService), new[] { address });
+        }
+
+        private static readonly IRegistry Settings = new RegistryBase(Environment.SpecialFolder.CommonApplicationData, @"TellaLin\TellaLin.ini", "ApplicationServer", false);
+        private static List<ITechModuleInformation> modules;
+
+        public static IEnumerable<IMandantenConfiguration> Mandants => IoC.Kernel.Get<IMandantenConfigHandler>().GetAllMandantenConfigs();
+
+        /// <summary>Binds and updates once; opens a new service host on the port (the setting Port, else 8733).</summary>
+        public static ServiceHost Start(int? port = null)
+        {
+            if (modules == null)
+            {
+                Bind();
+                foreach (var mandant in Mandants)
+                    UpdateDatabase(mandant.ConnectionString);
+            }
+            // Mono's service host leaves an ambient transaction on the thread that opens it, which would hold
+            // back the caller's database writes: it is opened on a thread of its own.
+            ServiceHost host = null;
+            Exception error = null;
+            var opener = new Thread(() =>
+            {
+                try
+                {
+                    host = new ServiceFactory().Create(new Uri($"http://127.0.0.1:{port ?? Settings.GetValue("Port", 8733)}/RalneVoService.svc"));
+                    host.Open();
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            });
+            opener.Start();
+            opener.Join();
+            return error == null ? host : throw error;
+        }
+
+        private static void Bind()
+        {
+            var kernel = IoC.Kernel;
+            kernel.Bind<ITechLogService>().To<TechLogService>().InSingletonScope();
+            kernel.Bind<IMandantenConfigHandler>().To<MandantenConfigHandler>().InSingletonScope();
+            kernel.Bind<IInternalAuthentication>().To<InternalAuthentication>().InSingletonScope();
+            kernel.Bind<ModuleServerSettings>().ToConstant(new ModuleServerSettings { CultureInfo = new CultureInfo(Settings.GetValue("SystemCulture", "de")) });
+            kernel.Bind<AuthenticationServiceDelegate>().ToConstant(new AuthenticationServiceDelegate(call => call(new AuthenticationService())));
+            kernel.Bind<ProjectServiceDelegate>().ToConstant(new ProjectServiceDelegate(call => call(new ProjectService())));
+            kernel.Bind<CustomerServiceDelegate>().ToConstant(new CustomerServiceDelegate(call => call(new ProjectService())));
+            kernel.Bind<SummaryServiceDelegate>().ToConstant(new SummaryServiceDelegate(call => call(new SummaryService())));
+            kernel.Bind<TimeEntryServiceDelegate>().ToConstant(new TimeEntryServiceDelegate(call => call(new TimeEntryService())));
+            kernel.Bind<TimeEntryLoggingServiceDelegate>().ToConstant(new TimeEntryLoggingServiceDelegate(call => call(new TimeEntryService())));
+            kernel.Bind<WorkModelServiceDelegate>().ToConstant(new WorkModelServiceDelegate(call => call(new WorkModelService())));
+            kernel.Bind<MailingServiceDelegate>().ToConstant(new MailingServiceDelegate(call => call(new MailingService())));
+            kernel.Bind<UserGroupServiceDelegate>().ToConstant(new UserGroupServiceDelegate(call => call(new UserGroupService())));
+            kernel.Bind<UserProfileServiceDelegate>().ToConstant(new UserProfileServiceDelegate(call => call(new UserGroupService())));
+            kernel.Bind<ReportingServiceDelegate>().ToConstant(new ReportingServiceDelegate(call => call(new UserGroupService())));
+            TellaLin.Business.Factory.Init();
+            using (var catalog = new DirectoryCatalog(AppDomain.CurrentDomain.BaseDirectory, "TellaLin.*.dll"))
+            using (var container = new CompositionContainer(catalog))
+                modules = container.GetExportedValues<ITechModuleInformation>().ToList();
+            foreach (var module in modules)
+                kernel.Bind<ITechModuleInformation>().ToConstant(module);
+            ServiceLocator.InitServiceBindings();
+            ArchiveTableSetMapping.Init();
+            DeviceLogMapping.Init();
+            DeviceMapping.Init();
+            InfotextMapping.Init();
+            RalnevoSettingsMapping.Init();
+            TransponderMapping.Init();
+        }
+
+        /// <summary>Runs, in order, each update step of the core and of the modules whose check answers true.</summary>
+        public static void UpdateDatabase(string connectionString)
+        {
+            var updates = new List<IUpdateService> { new CoreDatabaseSetup(IoC.TechLogService) }.Concat(modules.SelectMany(m => m.GetUpdateServices()));
+            foreach (var update in updates.Where(u => u.CheckUpdateVersion(connectionString)))
+                update.Update(connectionString);
+        }
+    }
+}
