@@ -29,6 +29,13 @@ namespace TellaLin.Tests
             Environment.SetEnvironmentVariable("TELLALIN_SETTINGS_ROOT", Database.Root);
             Environment.SetEnvironmentVariable("RALNEVO_TERMINALS", Path.Combine(Database.Root, "Terminals"));
             File.AppendAllText(Path.Combine(Database.Root, "TellaLin", "TellaLin.ini"), "ApplicationKey=PZE\n[Mandants]\nTest=" + Database.ConnectionString + "\n[Ralnevo]\nHOST_ADDRESS=127.0.0.1\n");
+            foreach (var terminal in new[] { "127.0.0.2:4711", "127.0.0.3:4712" })
+            {
+                var folder = Path.Combine(Database.Root, "Terminals", terminal.Split(':')[0]);
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(Path.Combine(folder, "terminal.ini"), "serial=" + terminal.Split(':')[1] + "\ntype=1\nport=8000\n");
+            }
+            global::Ralnevo.Terminal.Listen();
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -46,6 +53,7 @@ namespace TellaLin.Tests
         public static TpAuthentication As(string logon, string password) => new TpAuthentication("en", "Test", logon, Md5Crypt.ComputeHash(password), "Test");
     }
 
+    [Collection("ModuleHost")]
     public class RalnevoServiceTests
     {
         private static readonly Guid Device = new Guid("c1000000-0000-0000-0000-000000000001");

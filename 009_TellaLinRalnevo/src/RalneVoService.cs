@@ -793,7 +793,7 @@ namespace TellaLin.Ralnevo
                 var records = new List<IPzeTableSet>();
                 // This list holds the devices whose poll finished without an exception. Only these
                 // get the alive ping at the end.
-                var failedDevices = new List<IDevice>();
+                var polledDevices = new List<IDevice>();
                 Exception exceptionOccurred = null;
                 foreach (var device in devices)
                 {
@@ -810,7 +810,7 @@ namespace TellaLin.Ralnevo
                         // Records from every device that polled successfully are gathered first
                         // and archived in one call below.
                         records.AddRange(deviceRecords);
-                        failedDevices.Add(device);
+                        polledDevices.Add(device);
                     }
                     catch (Exception exc)
                     {
@@ -890,7 +890,7 @@ namespace TellaLin.Ralnevo
                 TimeTrackingService.SendLoggingMessages(connection, authentication.CustomerToken, TimeEntryUsage.Temperature,
                     tempMessages);
 
-                foreach (var device in failedDevices)
+                foreach (var device in polledDevices)
                 {
                     // Each ping failure is only logged, so the other devices still get their ping
                     // and the call does not fault.

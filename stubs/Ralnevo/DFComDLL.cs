@@ -10,10 +10,11 @@ namespace Ralnevo
 {
     public static class DFComDLL
     {
-        private const int NoConnection = 1;
-        private const int NoList = 2;
-        private const int NoRecord = 3;
-        private static readonly string[] ErrorTexts = { "", "The terminal does not answer.", "The terminal has no such list.", "The terminal has no record to acknowledge." };
+        // 3 is also the value DFCCheckDevice gives for a closed channel.
+        private const int NoConnection = 3;
+        private const int NoList = 4;
+        private const int NoRecord = 5;
+        private static readonly string[] ErrorTexts = { "", "", "", "The terminal does not answer.", "The terminal has no such list.", "The terminal has no record to acknowledge." };
         private static readonly ConcurrentDictionary<int, Terminal> Channels = new ConcurrentDictionary<int, Terminal>();
         private static readonly ConcurrentDictionary<int, Tuple<int, int, byte[]>> Lists = new ConcurrentDictionary<int, Tuple<int, int, byte[]>>();
 

@@ -6,9 +6,11 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
 using PrilaVia.Utils;
+using PrilaVia.Utils.IoC;
 using PrilaVia.Utils.Logging;
 using TellaLin.Dao;
 using TellaLin.Ralnevo.BusinessLayer.Interfaces;
+using TellaLin.Ralnevo.DataAccessLayer;
 using TellaLin.Ralnevo.DataAccessLayer.Database;
 using TellaLin.Ralnevo.DataAccessLayer.Device;
 using TellaLin.Ralnevo.Enums;
@@ -42,7 +44,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
 
         public IEnumerable<IDevice> SearchDevices(ITellaLinConnection connection, IDeviceSearch deviceSearch)
         {
-            TechLogService.LogMethodInvocation(GetType(), "LoadAllDevices");
+            TechLogService.LogMethodInvocation(GetType(), "SearchDevices");
             return DeviceManager.SearchDevices(connection, deviceSearch);
         }
 
@@ -228,11 +230,9 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
             List<int> addresses = DeviceManager.LoadAllDevices(connection).Where(d => d.Connection == ConnectionType.IP)
                                          .Select(d => int.Parse(d.IpAddress.Substring(d.IpAddress.LastIndexOf('.') + 1)))
                                          .ToList();
-            // Only the first IPv4 address of this host is used, and the scan covers that address's
-            // /24 range only; First throws when the host has no IPv4 address.
-            string localip = Dns.GetHostAddresses(Dns.GetHostName())
-                                .First(ip => ip.AddressFamily == AddressFamily.InterNetwork)
-                                .ToString();
+            // The module's host address setting (HOST_ADDRESS) is this host's address, and the scan
+            // covers that address's /24 range only.
+            string localip = IoC.Kernel.Get<AppSettings>().HostAddress;
             // The host's own last octet is added so the scan never probes this machine.
             addresses.Add(int.Parse(localip.Substring(localip.LastIndexOf('.') + 1)));
             string first3Octetts = localip.Substring(0, localip.LastIndexOf('.') + 1);
@@ -256,9 +256,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
                             // 0..63, covering 0..255 in an interleaved order; for example j = 1
                             // visits 1, 65, 129 and 193 before j = 2.
                             int lastOctett = (i * 0x40) + j;
-                            // The octet is zero-padded to three digits, so octet 5 gives an
-                            // address ending in ".005".
-                            string ip = first3Octetts + lastOctett.ToString("000");
+                            string ip = first3Octetts + lastOctett;
 
                             if (addresses.Contains(lastOctett))
                             {

@@ -417,6 +417,8 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
                 try
                 {
                     UploadPersonnelDataToDevice(connection, transponders, device, false);
+                    UploadInfoTextsToDevice(connection, transponders, infoTexts, device, false);
+                    UploadBalanceDataToDevice(connection, transponders, balances, device, false);
                     UploadShortBusinessTripDataToDevice(connection, shortBusinessTripProject, device, false);
                     UploadProjectDataToDevice(connection, transponders, projects, device, false);
                     UploadTaskDataToDevice(connection, projects, device, false);
@@ -923,15 +925,15 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
         }
 
         /// <summary>
-        /// A null project throws. In the batch flows this stops the remaining uploads for that
-        /// device.
+        /// Without a business-trip project (none set in the settings) nothing is uploaded, and the
+        /// other uploads go on.
         /// </summary>
         protected internal virtual void UploadShortBusinessTripDataToDevice(ITellaLinConnection connection, ProjectDto project, IDevice device,
            bool handleConnection = true)
         {
             if (project == null)
             {
-                throw new ArgumentNullException("project");
+                return;
             }
             if (device == null)
             {
@@ -1227,7 +1229,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
                 throw new ArgumentNullException("device");
             }
             LogService.LogInformation(GetType(),
-               string.Format("UploadPersonnelDataToDevice with Id: {0}", device));
+               string.Format("UploadBalanceDataToDevice with Id: {0}", device.Id));
             try
             {
                 var result = false;

@@ -1059,7 +1059,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
                             || type == LoggingResult.FuelAvailable
                             || type == LoggingResult.TemperatureRaised)
                         {
-                            var li = new XElement("li", message.Item2.Message.Replace("\n", "<br>"));
+                            var li = new XElement("li", message.Item2.Message.Split('\n').SelectMany((line, i) => i == 0 ? new object[] { line } : new object[] { new XElement("br"), line }));
                             ul.Add(li);
                         }
                     }
