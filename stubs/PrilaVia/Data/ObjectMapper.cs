@@ -186,9 +186,13 @@ namespace PrilaVia.Data
             return value;
         }
 
-        /// <summary>Every row of T's table, without its lists (see Level).</summary>
+        /// <summary>Every row of T's table, with its lists (one level deep; see Level).</summary>
         public IQueryable<T> Query<T>()
-            => Select("SELECT * FROM " + TableOf(typeof(T))).Select(r => (T)Materialize(typeof(T), r)).ToList().AsQueryable();
+        {
+            var items = Select("SELECT * FROM " + TableOf(typeof(T))).Select(r => Materialize(typeof(T), r)).ToList();
+            items.ForEach(i => LoadLinks(i, 1));
+            return items.Cast<T>().ToList().AsQueryable();
+        }
 
         /// <summary>Every row of a link table, owner and listed object each loaded flat.</summary>
         public IQueryable<T> Query<T>(string linkTable)
@@ -206,9 +210,9 @@ namespace PrilaVia.Data
                 }).ToList().AsQueryable();
         }
 
-        public object FlatLoad(Type type, Guid id) => Load(type, id, 1);
+        public object FlatLoad(Type type, Guid id) => Load(type, id, 0);
 
-        /// <summary>The object with this id, or null; depth 2 and more fills its lists.</summary>
+        /// <summary>The object with this id, or null; from depth 1 on with its lists, whose objects come one level less deep.</summary>
         public object Load(Type type, Guid id, int depth)
         {
             var row = Select("SELECT * FROM " + TableOf(type) + " WHERE ID = @p01", id).FirstOrDefault();
@@ -221,7 +225,7 @@ namespace PrilaVia.Data
 
         internal void LoadLinks(object value, int depth)
         {
-            if (depth < 2)
+            if (depth < 1)
                 return;
             var id = IdOf(value);
             foreach (var link in Links(value.GetType()))
@@ -251,9 +255,11 @@ namespace PrilaVia.Data
                 idProperty.SetValue(value, Guid.NewGuid());
             var columns = Columns(type);
             var values = columns.Select(c => c.Property.GetValue(value)).ToArray();
-            var names = string.Join(", ", columns.Select(c => "\"" + c.Name + "\""));
-            var parameters = string.Join(", ", columns.Select((c, i) => "@p" + (i + 1).ToString("00")));
-            Execute("INSERT OR REPLACE INTO " + TableOf(type) + " (" + names + ") VALUES (" + parameters + ")", values);
+            var names = columns.Select(c => "\"" + c.Name + "\"").ToList();
+            var parameters = columns.Select((c, i) => "@p" + (i + 1).ToString("00")).ToList();
+            var id = parameters[columns.FindIndex(c => c.Name == "ID")];
+            if (Execute("UPDATE " + TableOf(type) + " SET " + string.Join(", ", names.Select((n, i) => n + " = " + parameters[i])) + " WHERE ID = " + id, values) == 0)
+                Execute("INSERT INTO " + TableOf(type) + " (" + string.Join(", ", names) + ") VALUES (" + string.Join(", ", parameters) + ")", values);
             type.GetProperty("IsNew")?.SetValue(value, false);
             loaded[Tuple.Create(type, IdOf(value))] = value;
         }
@@ -310,7 +316,7 @@ namespace PrilaVia.Data.Linq
 {
     public static class QueryableExtensions
     {
-        /// <summary>Loads the lists of each object to this depth (2: the objects of its lists).</summary>
+        /// <summary>Loads the lists of each object to this depth (1: its lists, 2: also the lists of their objects).</summary>
         public static IQueryable<T> Level<T>(this IQueryable<T> query, int depth)
         {
             var items = query.ToList();

@@ -72,8 +72,8 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
         /// <summary>
         /// Forces every non-blank badge ID to exactly the configured length: shorter IDs get
         /// leading zeros and longer ones keep only their rightmost digits. With length 8, "1234"
-        /// becomes "00001234" and "9876543210" becomes "76543210". Null or whitespace IDs are left
-        /// unchanged.
+        /// becomes "00001234" and "9876543210" becomes "76543210". Null or whitespace IDs, and all
+        /// IDs while no length is configured (0), are left unchanged.
         /// </summary>
         private void AdjustTransponderLength(ITellaLinConnection connection, List<ITransponder> transponderList)
         {
@@ -81,7 +81,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
             var settings = this.RalnevoConfiguration.LoadRalnevoSettings(connection);
             foreach (var transponder in transponderList)
             {
-                if (!string.IsNullOrWhiteSpace(transponder.TransponderId))
+                if (!string.IsNullOrWhiteSpace(transponder.TransponderId) && settings.TransponderLengthOfId > 0)
                 {
                     var temp = transponder.TransponderId.PadLeft(settings.TransponderLengthOfId, '0');
                     transponder.TransponderId = temp.Substring(temp.Length - settings.TransponderLengthOfId, settings.TransponderLengthOfId);

@@ -119,7 +119,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
             var settings = new[]
             {
                 new AppSettingDbo { Key = "InfoMailSending", Value = infoMailSending.ToString() },
-                new AppSettingDbo { Key = "SpecificInfoMail", Value = specificMail }
+                new AppSettingDbo { Key = "SpecificInfoMail", Value = specificMail ?? string.Empty }
             };
 
             foreach (var setting in settings)
