@@ -125,16 +125,7 @@ namespace Ralnevo
             var declarations = new TableDeclarations(TableDeclarations.TableType.List);
             declarations.LoadFromDevice(channelId, deviceId, "");
             var table = declarations.Tables[list.Item1];
-            var rows = Enumerable.Range(0, list.Item2).Select(r =>
-            {
-                var offset = r * table.Length;
-                return string.Join("\t", table.Fields.Select(f =>
-                {
-                    var value = TableDeclarations.Latin1.GetString(list.Item3, offset, f.Length).TrimEnd('\0');
-                    offset += f.Length;
-                    return value;
-                }));
-            });
+            var rows = Enumerable.Range(0, list.Item2).Select(r => table.Decode(list.Item3, r * table.Length));
             terminal.SaveList(table.Name, rows);
             error = 0;
             return 1;

@@ -35,6 +35,15 @@ namespace Ralnevo
         public string Name { get; }
         public DFField[] Fields { get; }
         public int Length => Fields.Sum(f => f.Length);
+
+        /// <summary>The row's fields at offset, zero bytes cut off, tab-separated.</summary>
+        internal string Decode(byte[] bytes, int offset)
+            => string.Join("\t", Fields.Select(f =>
+            {
+                var value = TableDeclarations.Latin1.GetString(bytes, offset, f.Length).TrimEnd('\0');
+                offset += f.Length;
+                return value;
+            }));
     }
 
     public class TableDeclarations
@@ -102,14 +111,7 @@ namespace Ralnevo
         /// <summary>The fields' values, tab-separated.</summary>
         public string TabbedString()
         {
-            var table = declarations.Tables[buffer[0]];
-            var offset = 1;
-            return string.Join("\t", table.Fields.Select(f =>
-            {
-                var value = TableDeclarations.Latin1.GetString(buffer, offset, f.Length).TrimEnd('\0');
-                offset += f.Length;
-                return value;
-            }));
+            return declarations.Tables[buffer[0]].Decode(buffer, 1);
         }
     }
 }

@@ -46,7 +46,7 @@ namespace AppServer.CoreServices
             {
                 using (var mapper = Mapper(c))
                 {
-                    var model = mapper.Query<WorkModelDay>().Where(d => d.UserId == c.CurrentUserId).ToDictionary(d => d.Weekday, d => d.EstimatedDuration);
+                    var model = WorkModelDay.HoursByWeekday(mapper, c.CurrentUserId);
                     for (var day = series.LogonDate.Date; day <= series.LogoffDate.Date; day = day.AddDays(1))
                     {
                         if (!model.TryGetValue(day.DayOfWeek, out var hours) || hours <= 0)

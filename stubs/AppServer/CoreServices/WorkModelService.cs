@@ -16,7 +16,7 @@ namespace AppServer.CoreServices
             {
                 using (var mapper = Mapper(c))
                 {
-                    var model = mapper.Query<WorkModelDay>().Where(d => d.UserId == c.CurrentUserId).ToDictionary(d => d.Weekday, d => d.EstimatedDuration);
+                    var model = WorkModelDay.HoursByWeekday(mapper, c.CurrentUserId);
                     var days = new List<WorkdayDto>();
                     for (var day = firstDate.Date; day <= lastDate.Date; day = day.AddDays(1))
                     {

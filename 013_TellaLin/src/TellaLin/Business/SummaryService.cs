@@ -24,7 +24,7 @@ namespace TellaLin.Business
                 foreach (var userId in userIds)
                 {
                     var entries = mapper.Query<TimeEntry>().Where(e => e.UserId == userId).ToList();
-                    var model = mapper.Query<WorkModelDay>().Where(d => d.UserId == userId).ToDictionary(d => d.Weekday, d => d.EstimatedDuration);
+                    var model = WorkModelDay.HoursByWeekday(mapper, userId);
                     var stored = mapper.Query<Summary>().Where(s => s.UserId == userId).ToDictionary(s => s.Date);
                     if (!entries.Any())
                         continue;

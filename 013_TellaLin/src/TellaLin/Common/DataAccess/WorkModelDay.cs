@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using PrilaVia.Data;
 
 namespace TellaLin.Common.DataAccess
@@ -18,5 +20,9 @@ namespace TellaLin.Common.DataAccess
         public double EstimatedDuration { get; set; }
 
         public override IValueObject CreateNewObject() => new WorkModelDay();
+
+        /// <summary>The user's hours by weekday; a weekday without a row has none.</summary>
+        public static Dictionary<DayOfWeek, double> HoursByWeekday(ObjectMapper mapper, Guid userId)
+            => mapper.Query<WorkModelDay>().Where(d => d.UserId == userId).ToDictionary(d => d.Weekday, d => d.EstimatedDuration);
     }
 }
