@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Mono.Data.Sqlite;
@@ -191,14 +192,14 @@ namespace PrilaVia.Data
         {
             var items = Select("SELECT * FROM " + TableOf(typeof(T))).Select(r => Materialize(typeof(T), r)).ToList();
             items.ForEach(i => LoadLinks(i, 1));
-            return items.Cast<T>().ToList().AsQueryable();
+            return new SqlQuery<T>(items.Cast<T>().ToList());
         }
 
         /// <summary>Every row of a link table, owner and listed object each loaded flat.</summary>
         public IQueryable<T> Query<T>(string linkTable)
         {
             var types = typeof(T).GetGenericArguments();
-            return Select("SELECT OWNER, PROPERTY FROM " + linkTable)
+            return new SqlQuery<T>(Select("SELECT OWNER, PROPERTY FROM " + linkTable)
                 .Select(r => new { Parent = FlatLoad(types[0], (Guid)FromDb(r["OWNER"], typeof(Guid))), Client = FlatLoad(types[1], (Guid)FromDb(r["PROPERTY"], typeof(Guid))) })
                 .Where(r => r.Parent != null && r.Client != null)
                 .Select(r =>
@@ -207,7 +208,7 @@ namespace PrilaVia.Data
                     typeof(T).GetProperty("Parent").SetValue(link, r.Parent);
                     typeof(T).GetProperty("Client").SetValue(link, r.Client);
                     return link;
-                }).ToList().AsQueryable();
+                }).ToList());
         }
 
         public object FlatLoad(Type type, Guid id) => Load(type, id, 0);
@@ -310,6 +311,51 @@ namespace PrilaVia.Data
             return result;
         }
     }
+
+    /// <summary>A query over loaded rows with SQL's null semantics: a member or call on null gives the default (no match
+    /// in a condition) instead of throwing. It hands on to LINQ to Objects.</summary>
+    internal class SqlQuery<T> : ExpressionVisitor, IOrderedQueryable<T>, IQueryProvider
+    {
+        private static readonly IQueryProvider Rows = new object[0].AsQueryable().Provider;
+
+        public SqlQuery(IEnumerable<T> items) : this(items.AsQueryable().Expression) { }
+
+        private SqlQuery(Expression expression) => Expression = expression;
+
+        public Expression Expression { get; }
+
+        public Type ElementType => typeof(T);
+
+        public IQueryProvider Provider => this;
+
+        public IEnumerator<T> GetEnumerator() => Rows.CreateQuery<T>(Visit(Expression)).GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public IQueryable<TElement> CreateQuery<TElement>(Expression expression) => new SqlQuery<TElement>(expression);
+
+        public IQueryable CreateQuery(Expression expression) => Rows.CreateQuery(Visit(expression));
+
+        public TResult Execute<TResult>(Expression expression) => Rows.Execute<TResult>(Visit(expression));
+
+        public object Execute(Expression expression) => Rows.Execute(Visit(expression));
+
+        protected override Expression VisitMember(MemberExpression node)
+        {
+            var access = (MemberExpression)base.VisitMember(node);
+            return OrDefault(access.Expression, access);
+        }
+
+        protected override Expression VisitMethodCall(MethodCallExpression node)
+        {
+            var call = (MethodCallExpression)base.VisitMethodCall(node);
+            return OrDefault(call.Object, call);
+        }
+
+        private static Expression OrDefault(Expression instance, Expression access)
+            => instance == null || instance.Type.IsValueType || instance is ConstantExpression ? access
+                : Expression.Condition(Expression.ReferenceEqual(instance, Expression.Constant(null)), Expression.Default(access.Type), access);
+    }
 }
 
 namespace PrilaVia.Data.Linq
@@ -323,7 +369,7 @@ namespace PrilaVia.Data.Linq
             foreach (var item in items)
                 if (item != null && ObjectMapper.Owners.TryGetValue(item, out var mapper))
                     mapper.LoadLinks(item, depth);
-            return items.AsQueryable();
+            return new SqlQuery<T>(items);
         }
     }
 }
