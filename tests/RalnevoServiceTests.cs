@@ -36,15 +36,21 @@ namespace TellaLin.Tests
                 File.WriteAllText(Path.Combine(folder, "terminal.ini"), "serial=" + terminal.Split(':')[1] + "\ntype=1\nport=8000\n");
             }
             global::Ralnevo.Terminal.Listen();
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var port = FreePort();
             AppServer.Host.Start(port);
             Address = new EndpointAddress($"http://127.0.0.1:{port}/RalneVoService.svc");
         }
 
         public TpCommandDatabase Database { get; }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
 
         public EndpointAddress Address { get; }
 

@@ -1,10 +1,14 @@
 // Stands in for the terminal maker's SDK DFComDLL (over the native dfc32.dll): channels to the simulated
 // terminals of the terminals folder (see Terminal). A call returns 0 where the SDK fails; a channel opens
-// only to a terminal of the folder that answers at its address and port.
+// only to a terminal of the folder that answers at its address and port, or that connects in to the active-mode
+// listener (from its own address).
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 
 namespace Ralnevo
 {
@@ -17,6 +21,9 @@ namespace Ralnevo
         private static readonly string[] ErrorTexts = { "", "", "", "The terminal does not answer.", "The terminal has no such list.", "The terminal has no record to acknowledge." };
         private static readonly ConcurrentDictionary<int, Terminal> Channels = new ConcurrentDictionary<int, Terminal>();
         private static readonly ConcurrentDictionary<int, Tuple<int, int, byte[]>> Lists = new ConcurrentDictionary<int, Tuple<int, int, byte[]>>();
+        private static readonly ConcurrentDictionary<int, TcpClient> Active = new ConcurrentDictionary<int, TcpClient>();
+        private static TcpListener activeListener;
+        private static int lastActiveChannel = 1000;
 
         internal static Terminal TerminalOf(int channelId) => Channels.TryGetValue(channelId, out var terminal) ? terminal : null;
 
@@ -41,6 +48,8 @@ namespace Ralnevo
         public static int DFCComClose(int channelId)
         {
             Lists.TryRemove(channelId, out _);
+            if (Active.TryRemove(channelId, out var client))
+                client.Close();
             return Channels.TryRemove(channelId, out _) ? 1 : 0;
         }
 
@@ -53,22 +62,48 @@ namespace Ralnevo
 
         public static int DFCSetRecordAvailable(int value) => 1;
 
-        /// <summary>Terminals of this simulation never connect in on their own: the list of active channels stays empty.</summary>
+        /// <summary>Listens on the loopback address at the port: a terminal of the folder that connects in gets an active
+        /// channel of its own (1001 and up) until the channel is closed.</summary>
         public static int DFCStartActiveConnection(string address, int port, int reserved, int timeout, int alivePing, int maxConnections, int r1, int r2, out int errorPosition)
         {
             errorPosition = 0;
+            try
+            {
+                activeListener = new TcpListener(IPAddress.Loopback, port);
+                activeListener.Start();
+            }
+            catch (SocketException)
+            {
+                return 0;
+            }
+            Terminal.Accept(activeListener, client =>
+            {
+                var terminal = Terminal.At(((IPEndPoint)client.Client.RemoteEndPoint).Address.ToString());
+                if (terminal == null)
+                    client.Close();
+                else
+                {
+                    var channelId = Interlocked.Increment(ref lastActiveChannel);
+                    Channels[channelId] = terminal;
+                    Active[channelId] = client;
+                }
+            });
             return 1;
         }
 
         public static int DFCStopActiveConnection(out int errorPosition)
         {
             errorPosition = 0;
+            activeListener?.Stop();
+            foreach (var channelId in Active.Keys)
+                DFCComClose(channelId);
             return 1;
         }
 
-        public static int DFCGetFirstActiveChannelID() => -1;
+        public static int DFCGetFirstActiveChannelID() => DFCGetNextActiveChannelID(0);
 
-        public static int DFCGetNextActiveChannelID(int channelId) => -1;
+        /// <summary>The next active channel after this one, -1 at the end.</summary>
+        public static int DFCGetNextActiveChannelID(int channelId) => Active.Keys.Where(c => c > channelId).DefaultIfEmpty(-1).Min();
 
         public static int DFCSetGlobVar(int channelId, int deviceId, string name, int type, string value, out int error)
         {

@@ -5,12 +5,15 @@
 //   lists/<table>.txt  the lists last uploaded, a row a line, fields tab-separated
 //   globals.txt   the global and system variables set, name=value
 //   clock.txt     the offset of the terminal's clock from this machine's, in seconds
+// A terminal whose variables name a host (MODEM_MC35i.HOST) keeps a connection to the host's active-mode listener
+// (COM.HOST, COM.PORT) and sends its records to the host over HTTP (MODEM_MC35i.PORT, MODEM_MC35i.HTTPSEND).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 
 namespace Ralnevo
 {
@@ -49,26 +52,44 @@ namespace Ralnevo
 
         public static Terminal At(string address) => All().FirstOrDefault(t => t.Address == address);
 
-        /// <summary>Answers TCP connections at each terminal's address and port until disposed.</summary>
+        private static readonly Dictionary<string, TcpClient> HostConnections = new Dictionary<string, TcpClient>();
+
+        /// <summary>Answers TCP connections at each terminal's address and port until disposed; meanwhile, every second,
+        /// the terminals set up for a host call it.</summary>
         public static IDisposable Listen()
         {
             var listeners = All().Select(t => new TcpListener(IPAddress.Parse(t.Address), t.Port)).ToList();
             foreach (var listener in listeners)
             {
                 listener.Start();
-                Accept(listener);
+                Accept(listener, client => client.Close());
             }
-            return new Listeners(listeners);
+            var stop = new ManualResetEvent(false);
+            new Thread(() =>
+            {
+                while (!stop.WaitOne(1000))
+                    foreach (var terminal in All())
+                        try
+                        {
+                            terminal.CallHost();
+                        }
+                        catch (Exception e)
+                        {
+                            Console.Error.WriteLine($"Terminal {terminal.Address}: {e.Message}");
+                        }
+            }) { IsBackground = true }.Start();
+            return new Listeners(listeners, stop);
         }
 
-        private static void Accept(TcpListener listener)
+        /// <summary>Hands each connection accepted to take, until the listener stops.</summary>
+        internal static void Accept(TcpListener listener, Action<TcpClient> take)
         {
             listener.BeginAcceptTcpClient(result =>
             {
                 try
                 {
-                    listener.EndAcceptTcpClient(result).Close();
-                    Accept(listener);
+                    take(listener.EndAcceptTcpClient(result));
+                    Accept(listener, take);
                 }
                 catch (ObjectDisposedException)
                 {
@@ -79,8 +100,54 @@ namespace Ralnevo
         private class Listeners : IDisposable
         {
             private readonly List<TcpListener> listeners;
-            public Listeners(List<TcpListener> listeners) { this.listeners = listeners; }
-            public void Dispose() => listeners.ForEach(l => l.Stop());
+            private readonly ManualResetEvent stop;
+            public Listeners(List<TcpListener> listeners, ManualResetEvent stop) { this.listeners = listeners; this.stop = stop; }
+            public void Dispose()
+            {
+                stop.Set();
+                listeners.ForEach(l => l.Stop());
+            }
+        }
+
+        /// <summary>Connects from the terminal's address to the host's listener unless connected, then sends the
+        /// queued records, each as the GET of its fields with SN and checksum; a record is dropped on a 200.</summary>
+        private void CallHost()
+        {
+            var variables = Variables();
+            if (!variables.TryGetValue("MODEM_MC35i.HOST", out var host))
+                return;
+            HostConnections.TryGetValue(Address, out var connection);
+            if (connection == null || connection.Client.Poll(0, SelectMode.SelectRead) && connection.Available == 0)
+            {
+                connection?.Close();
+                HostConnections.Remove(Address);
+                var client = new TcpClient(new IPEndPoint(IPAddress.Parse(Address), 0));
+                try
+                {
+                    client.Connect(variables["COM.HOST"], int.Parse(variables["COM.PORT"]));
+                    HostConnections[Address] = client;
+                }
+                catch (SocketException)
+                {
+                    client.Close();
+                }
+            }
+            foreach (var record in Records())
+            {
+                var fields = record.Split('\t').Skip(1).Where(f => f.Contains('=')).Concat(new[] { "SN=" + Settings["serial"] })
+                    .Select(f => Tuple.Create(f.Substring(0, f.IndexOf('=')), f.Substring(f.IndexOf('=') + 1))).ToList();
+                var checksum = fields.Sum(f => f.Item2.Sum(c => (int)c));
+                var query = string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Item1) + "=" + Uri.EscapeDataString(f.Item2))) + "&checksum=" + checksum;
+                try
+                {
+                    using (WebRequest.Create("http://" + host + ":" + variables["MODEM_MC35i.PORT"] + variables["MODEM_MC35i.HTTPSEND"].Substring("GET ".Length) + query).GetResponse())
+                        SetRecords(Records().Skip(1));
+                }
+                catch (WebException)
+                {
+                    return;
+                }
+            }
         }
 
         /// <summary>True when something answers at the terminal's address and port.</summary>
@@ -111,6 +178,12 @@ namespace Ralnevo
         {
             Directory.CreateDirectory(Path.Combine(Folder, "lists"));
             File.WriteAllLines(Path.Combine(Folder, "lists", table + ".txt"), rows);
+        }
+
+        public Dictionary<string, string> Variables()
+        {
+            var file = Path.Combine(Folder, "globals.txt");
+            return File.Exists(file) ? File.ReadAllLines(file).Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1)) : new Dictionary<string, string>();
         }
 
         public void SetVariable(string name, string value)
