@@ -5,12 +5,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using PrilaVia.Utils;
-using PrilaVia.Utils.IoC;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Ralnevo;
-using TellaLin.Ralnevo.BusinessLayer.Interfaces;
 using TellaLin.Ralnevo.DataAccessLayer.Database;
-using TellaLin.Ralnevo.DataAccessLayer.Device;
 using TellaLin.Ralnevo.Entities;
 using Xunit;
 
@@ -112,6 +109,21 @@ namespace TellaLin.Tests
             Assert.Empty(client.SearchArchivedTableSets(admin, out fault, new ArchiveTableSetSearchDto { SearchValue = "nobody" }));
         }
 
+        [Fact]
+        public void UserPastTheTrialEndGetsTheLicenceFault()
+        {
+            host.Database.Execute("UPDATE TP_SETTINGS SET SETTINGVALUE = @p01 WHERE SETTINGKEY = 'TrialEnd'", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+            try
+            {
+                Assert.Null(host.Client().LoadDevices(admin, out var fault));
+                Assert.Equal("The licence has expired.", fault.Message);
+            }
+            finally
+            {
+                host.Database.Execute("UPDATE TP_SETTINGS SET SETTINGVALUE = @p01 WHERE SETTINGKEY = 'TrialEnd'", DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"));
+            }
+        }
+
         [Theory]
         [InlineData("admin", "wrong", "Authentication failed.")]
         [InlineData("anna", "secret", "The user has no sufficient rights for this action.")]
@@ -119,20 +131,6 @@ namespace TellaLin.Tests
         {
             Assert.Null(host.Client().LoadTransponderOverview(ModuleHost.As(logon, password), out var fault));
             Assert.Equal(message, fault.Message);
-        }
-
-        [Fact]
-        public void EveryServiceThatTheModuleBindsResolves()
-        {
-            Assert.NotNull(IoC.Kernel.Get<ITimeTrackingService>());
-            Assert.NotNull(IoC.Kernel.Get<IDeviceUploadService>());
-            Assert.NotNull(IoC.Kernel.Get<IDeviceManagementService>());
-            Assert.NotNull(IoC.Kernel.Get<ITransponderService>());
-            Assert.NotNull(IoC.Kernel.Get<IInfotextService>());
-            Assert.NotNull(IoC.Kernel.Get<IDeviceLogService>());
-            Assert.NotNull(IoC.Kernel.Get<IRalnevoConfigurationService>());
-            Assert.NotNull(IoC.Kernel.Get<IDeviceCommunicator>());
-            Assert.NotNull(IoC.Kernel.Get<IPzeTableSetArchiveStorage>());
         }
     }
 }

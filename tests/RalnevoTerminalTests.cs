@@ -33,8 +33,8 @@ namespace TellaLin.Tests
         {
             var client = host.Client();
             host.Database.Execute("DELETE FROM DF_DEVICES; DELETE FROM DF_TRANSPONDER; DELETE FROM DF_ARCHIVE; DELETE FROM TP_TIMEENTRIES; DELETE FROM TP_ACTIVETIMEENTRIES");
-            host.Database.Execute($"INSERT INTO DF_TRANSPONDER (ID, TRANSPONDERID, USERID, CONTEXT) VALUES (@p01, '0001', '{Anna}', 1)", Guid.NewGuid());
-            host.Database.Execute($"INSERT INTO DF_TRANSPONDER (ID, TRANSPONDERID, USERID, CONTEXT) VALUES (@p01, '0002', '{Ben}', 1)", Guid.NewGuid());
+            host.Database.Execute("INSERT INTO DF_TRANSPONDER (ID, TRANSPONDERID, USERID, CONTEXT) VALUES (@p01, '0001', @p02, 1)", Guid.NewGuid(), new Guid(Anna));
+            host.Database.Execute("INSERT INTO DF_TRANSPONDER (ID, TRANSPONDERID, USERID, CONTEXT) VALUES (@p01, '0002', @p02, 1)", Guid.NewGuid(), new Guid(Ben));
 
             var manual = client.AddDeviceManually(admin, out var fault, new DeviceDto { Id = Guid.NewGuid(), Description = "Entrance", Connection = "127.0.0.2:8000", IpConnectionType = IpConnectionType.LegacyPolling });
             Assert.Equal("4711", manual.SerialNr);

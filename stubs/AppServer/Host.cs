@@ -177,6 +177,7 @@ namespace AppServer
             kernel.Bind<UserProfileServiceDelegate>().ToConstant(new UserProfileServiceDelegate(call => call(new UserGroupService())));
             kernel.Bind<ReportingServiceDelegate>().ToConstant(new ReportingServiceDelegate(call => call(new UserGroupService())));
             TellaLin.Business.Factory.Init();
+            TellaLin.Business.Client.ClientFactory.InitBindings();
             using (var catalog = new DirectoryCatalog(AppDomain.CurrentDomain.BaseDirectory, "TellaLin.*.dll"))
             using (var container = new CompositionContainer(catalog))
                 modules = container.GetExportedValues<ITechModuleInformation>().ToList();

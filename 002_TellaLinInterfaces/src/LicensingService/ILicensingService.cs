@@ -11,5 +11,8 @@ namespace TellaLin.Interfaces.LicensingService
 
         /// <summary>Takes a licence for each user that has none; throws NoUserLicenseLeftException when none is free.</summary>
         void RegisterUsers(ITellaLinConnection connection, List<Guid> userIds);
+
+        /// <summary>The users registered under a licence that counts: verified and not expired.</summary>
+        List<Guid> GetLicensedUsers(ITellaLinConnection connection);
     }
 }

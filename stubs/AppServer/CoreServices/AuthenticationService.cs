@@ -1,15 +1,15 @@
 // Stands in for the application server's authentication service: the users of the mandant and the users
-// licensed for applications.
+// licensed for applications (by the licensing service).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using TellaLin.Business;
-using TellaLin.Common.DataAccess;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Core.Wcf.Client.AuthenticationService;
 using TellaLin.Dao;
 using TellaLin.Dao.Users;
 using TellaLin.Enums.Users;
+using TellaLin.Module.Infrastructure.LicensingService;
 
 namespace AppServer.CoreServices
 {
@@ -35,11 +35,8 @@ namespace AppServer.CoreServices
         public List<UserProfileDto> GetLicensedUserProfiles(out TpFault fault, TpAuthentication authentication, List<string> applicationKeys)
             => Call(authentication, out fault, c =>
             {
-                using (var mapper = Mapper(c))
-                {
-                    var licensed = new HashSet<Guid>(mapper.Query<UserLicense>().Where(l => applicationKeys.Contains(l.AppKey, StringComparer.OrdinalIgnoreCase)).Select(l => l.UserId));
-                    return Users(c, null).Where(u => licensed.Contains(u.Id)).Select(ToDto).ToList();
-                }
+                var licensed = new HashSet<Guid>(LicensingServiceImpl.GetGalreTroLicensingService(applicationKeys.ToArray()).GetLicensedUsers(c));
+                return Users(c, null).Where(u => licensed.Contains(u.Id)).Select(ToDto).ToList();
             });
 
         public List<UserProfileDto> SearchAuthorizedUsers(out TpFault fault, TpAuthentication authentication, UserSearchDto search)

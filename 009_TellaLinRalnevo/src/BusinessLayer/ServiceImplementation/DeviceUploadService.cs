@@ -387,9 +387,9 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
         }
 
         /// <summary>
-        /// Unlike the polling pass, this sends neither info texts nor balances. The alive time is
-        /// set and the pending request cleared only when every upload succeeded. Any failure is
-        /// rethrown.
+        /// Like the polling pass, this sends every list, info texts and balances among them. The alive
+        /// time is set and the pending request cleared only when every upload succeeded. Any failure
+        /// is rethrown.
         /// </summary>
         public IDevice UpdateDevice(ITellaLinConnection connection, string customerToken, Guid deviceId)
         {

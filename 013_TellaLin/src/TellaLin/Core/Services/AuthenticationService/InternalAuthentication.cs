@@ -5,16 +5,20 @@ using System.Linq;
 using TellaLin.Core.Services.AuthenticationService.Dto;
 using TellaLin.Dao;
 using TellaLin.Enums.Core;
+using TellaLin.Business;
 using TellaLin.Interfaces.Core;
+using TellaLin.Interfaces.LicensingService;
 using TellaLin.Interfaces.UserService;
 using TellaLin.Module.Infrastructure.Configuration;
+using TellaLin.Module.Infrastructure.LicensingService;
 using TellaLin.Utils;
 
 namespace TellaLin.Core.Services.AuthenticationService
 {
     /// <summary>
     /// A caller is a module's technical account (checked by the modules the server loaded) or a user of the
-    /// mandant with the MD5 hash of the password; a user may use the permissions of the user's rights and the
+    /// mandant with the MD5 hash of the password, refused while the mandant's licence (the client's, as TpCommand
+    /// checks it) has run out or cannot be read; a user may use the permissions of the user's rights and the
     /// functions that the modules allow them. A caller acts for the identity it names: a user other than itself
     /// needs the right to switch identities.
     /// </summary>
@@ -38,6 +42,12 @@ namespace TellaLin.Core.Services.AuthenticationService
             if (!technical && (user == null || (!string.IsNullOrEmpty(user.Md5PassHash) && user.Md5PassHash != authentication.PasswordHash)))
             {
                 fault = new TpFault("Authentication failed.");
+                return null;
+            }
+            var licensing = technical ? LicensingState.Ok : LicensingServiceImpl.GetGalreTroLicensingService(Factory.ClientApplicationKeys).GetLicensingState(connection, user.Id, out _, out _);
+            if (licensing == LicensingState.TestExpired || licensing == LicensingState.Expired || licensing == LicensingState.InitError)
+            {
+                fault = new TpFault(licensing == LicensingState.InitError ? (Exception)new NoSufficientRightsException() : new LicenseExpiredException());
                 return null;
             }
             var permissions = technical ? null : ApplicationHelper.GetPermissions(user.Rights).Concat(modules.SelectMany(m => m.EvaluateAllowedFunctions(user.Rights.ToString()))).ToList();

@@ -51,7 +51,7 @@ namespace TellaLin.Module.Infrastructure.LicensingService
         {
             using (var transaction = new Transaction(this, connection))
             {
-                var licenses = VerifiedLicenses(transaction.Mapper).Where(l => l.ValidUntil >= TimeHelper.Today).ToList();
+                var licenses = CountingLicenses(transaction.Mapper);
                 foreach (var userId in userIds)
                 {
                     if (licenses.Any(l => l.UserLicenses.Any(u => u.UserId == userId)))
@@ -63,6 +63,12 @@ namespace TellaLin.Module.Infrastructure.LicensingService
                 }
                 transaction.Commit();
             }
+        }
+
+        public List<Guid> GetLicensedUsers(ITellaLinConnection connection)
+        {
+            using (var mapper = CreateMapper(connection))
+                return CountingLicenses(mapper).SelectMany(l => l.UserLicenses).Select(u => u.UserId).ToList();
         }
 
         private class VerifiedLicense
@@ -89,5 +95,7 @@ namespace TellaLin.Module.Infrastructure.LicensingService
             }
             return result;
         }
+
+        private List<VerifiedLicense> CountingLicenses(PrilaVia.Data.ObjectMapper mapper) => VerifiedLicenses(mapper).Where(l => l.ValidUntil >= TimeHelper.Today).ToList();
     }
 }
