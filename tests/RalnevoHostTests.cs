@@ -47,10 +47,8 @@ namespace TellaLin.Tests
 
         private Process Start(string program)
         {
-            var start = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, program)) { UseShellExecute = false, RedirectStandardOutput = true };
-            start.EnvironmentVariables["TELLALIN_SETTINGS_ROOT"] = Database.Root;
+            var start = Database.Program(program);
             start.EnvironmentVariables["RALNEVO_TERMINALS"] = Path.Combine(Database.Root, "Terminals");
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
             var process = Process.Start(start);
             Assert.NotNull(process.StandardOutput.ReadLine());
             return process;
@@ -87,7 +85,7 @@ namespace TellaLin.Tests
         [Fact]
         public void ActiveTerminalGetsItsListsThroughTheActiveListener()
         {
-            var client = new ChannelFactory<IRalneVoService>(new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, host.Address).CreateChannel();
+            var client = ModuleHost.Client(host.Address);
             var lists = Path.Combine(host.Terminal, "lists", "PersonalstammPZE.txt");
 
             Assert.Equal("4721", client.UpdateAllPzeMaster(ModuleHost.As("admin", "admin"), out var fault).Single().SerialNr);

@@ -51,7 +51,9 @@ namespace TellaLin.Tests
 
         public EndpointAddress Address { get; }
 
-        public IRalneVoService Client() => new ChannelFactory<IRalneVoService>(new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, Address).CreateChannel();
+        public IRalneVoService Client() => Client(Address);
+
+        public static IRalneVoService Client(EndpointAddress address) => new ChannelFactory<IRalneVoService>(new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, address).CreateChannel();
 
         public static TpAuthentication As(string logon, string password) => new TpAuthentication("en", "Test", logon, Md5Crypt.ComputeHash(password), "Test");
     }

@@ -35,16 +35,19 @@ namespace TellaLin.Tests
                     mapper.Execute(sql, values);
         }
 
-        public string Run(params string[] args)
+        /// <summary>A program of the test's folder run by mono on this database's settings, its output read by the caller.</summary>
+        public ProcessStartInfo Program(string program, string arguments = "")
         {
-            var start = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TpCommand.exe") + " " + string.Join(" ", args.Select(a => "\"" + a + "\"")))
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
+            var start = new ProcessStartInfo("mono", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, program) + arguments) { UseShellExecute = false, RedirectStandardOutput = true };
             start.EnvironmentVariables["TELLALIN_SETTINGS_ROOT"] = Root;
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            return start;
+        }
+
+        public string Run(params string[] args)
+        {
+            var start = Program("TpCommand.exe", " " + string.Join(" ", args.Select(a => "\"" + a + "\"")));
+            start.RedirectStandardError = true;
             using (var process = Process.Start(start))
             {
                 var output = process.StandardOutput.ReadToEnd();

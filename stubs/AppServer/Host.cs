@@ -85,12 +85,13 @@ namespace AppServer
         {
             var settings = IoC.Kernel.Get<AppSettings>();
             var uploads = IoC.Kernel.Get<IDeviceUploadService>();
+            var devices = IoC.Kernel.Get<IDeviceManagementService>();
             foreach (var mandant in Mandants)
             {
                 var connection = new TellaLinConnection(mandant.ConnectionString);
-                foreach (var type in new[] { IpConnectionType.Active, IpConnectionType.SemiAutomatic })
-                    foreach (var device in IoC.Kernel.Get<IDeviceManagementService>().SearchDevices(connection, new DeviceSearchStub { IpConnectionType = type }).Where(d => d.Connection == ConnectionType.IP))
-                        Logged(() => uploads.InitializeDevice(connection, device.SerialNr, settings.HostAddress, settings.ActiveListenerPort, BookingPath));
+                foreach (var device in devices.SearchDevices(connection, new DeviceSearchStub())
+                    .Where(d => d.Connection == ConnectionType.IP && (d.IpConnectionType == IpConnectionType.Active || d.IpConnectionType == IpConnectionType.SemiAutomatic)))
+                    Logged(() => uploads.InitializeDevice(connection, device.SerialNr, settings.HostAddress, settings.ActiveListenerPort, BookingPath));
             }
             uploads.StartActiveModeListener(settings.ActiveListenerPort, settings.ActiveModeTimeout, settings.AlivePing, settings.MaxConnections);
             Every(settings.UpdateInterval, () => Logged(() => uploads.UpdateAllActiveDevices()));

@@ -182,7 +182,7 @@ namespace Ralnevo
             var parts = record.Split('\t');
             var index = Array.FindIndex(TableDeclarations.Records, t => t.Name == parts[0]);
             var table = TableDeclarations.Records[index];
-            var values = parts.Skip(1).Where(p => p.Contains('=')).ToDictionary(p => p.Substring(0, p.IndexOf('=')), p => p.Substring(p.IndexOf('=') + 1));
+            var values = Terminal.Pairs(parts.Skip(1));
             Array.Clear(buffer, 0, buffer.Length);
             buffer[0] = (byte)index;
             var offset = 1;

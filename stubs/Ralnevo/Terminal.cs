@@ -134,10 +134,10 @@ namespace Ralnevo
             }
             foreach (var record in Records())
             {
-                var fields = record.Split('\t').Skip(1).Where(f => f.Contains('=')).Concat(new[] { "SN=" + Settings["serial"] })
-                    .Select(f => Tuple.Create(f.Substring(0, f.IndexOf('=')), f.Substring(f.IndexOf('=') + 1))).ToList();
-                var checksum = fields.Sum(f => f.Item2.Sum(c => (int)c));
-                var query = string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Item1) + "=" + Uri.EscapeDataString(f.Item2))) + "&checksum=" + checksum;
+                var fields = Pairs(record.Split('\t').Skip(1));
+                fields["SN"] = Settings["serial"];
+                var checksum = fields.Values.Sum(v => v.Sum(c => (int)c));
+                var query = string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value))) + "&checksum=" + checksum;
                 try
                 {
                     using (WebRequest.Create("http://" + host + ":" + variables["MODEM_MC35i.PORT"] + variables["MODEM_MC35i.HTTPSEND"].Substring("GET ".Length) + query).GetResponse())
@@ -180,10 +180,14 @@ namespace Ralnevo
             File.WriteAllLines(Path.Combine(Folder, "lists", table + ".txt"), rows);
         }
 
+        /// <summary>The name=value items among these, by name.</summary>
+        internal static Dictionary<string, string> Pairs(IEnumerable<string> items)
+            => items.Where(i => i.Contains('=')).ToDictionary(i => i.Substring(0, i.IndexOf('=')), i => i.Substring(i.IndexOf('=') + 1));
+
         public Dictionary<string, string> Variables()
         {
             var file = Path.Combine(Folder, "globals.txt");
-            return File.Exists(file) ? File.ReadAllLines(file).Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1)) : new Dictionary<string, string>();
+            return Pairs(File.Exists(file) ? File.ReadAllLines(file) : new string[0]);
         }
 
         public void SetVariable(string name, string value)
