@@ -87,12 +87,13 @@ namespace AppServer
             var uploads = IoC.Kernel.Get<IDeviceUploadService>();
             var devices = IoC.Kernel.Get<IDeviceManagementService>();
             foreach (var mandant in Mandants)
-            {
-                var connection = new TellaLinConnection(mandant.ConnectionString);
-                foreach (var device in devices.SearchDevices(connection, new DeviceSearchStub())
-                    .Where(d => d.Connection == ConnectionType.IP && (d.IpConnectionType == IpConnectionType.Active || d.IpConnectionType == IpConnectionType.SemiAutomatic)))
-                    Logged(() => uploads.InitializeDevice(connection, device.SerialNr, settings.HostAddress, settings.ActiveListenerPort, BookingPath));
-            }
+                Logged(() =>
+                {
+                    var connection = new TellaLinConnection(mandant.ConnectionString);
+                    foreach (var device in devices.SearchDevices(connection, new DeviceSearchStub())
+                        .Where(d => d.Connection == ConnectionType.IP && (d.IpConnectionType == IpConnectionType.Active || d.IpConnectionType == IpConnectionType.SemiAutomatic)))
+                        Logged(() => uploads.InitializeDevice(connection, device.SerialNr, settings.HostAddress, settings.ActiveListenerPort, BookingPath));
+                });
             uploads.StartActiveModeListener(settings.ActiveListenerPort, settings.ActiveModeTimeout, settings.AlivePing, settings.MaxConnections);
             Every(settings.UpdateInterval, () => Logged(() => uploads.UpdateAllActiveDevices()));
             Every(settings.DailyUpdateInterval, () =>
