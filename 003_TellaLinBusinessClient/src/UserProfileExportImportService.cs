@@ -292,7 +292,7 @@ namespace TellaLin.Business.Client
                         userProfileData.Profile.UserName = valueArray[columnIndex];
                         break;
                     case UserProfileColumn.Email:
-                        userProfileData.Profile.Email = valueArray[columnIndex];
+                        userProfileData.Details.Email = valueArray[columnIndex];
                         break;
                     case UserProfileColumn.Rights:
                         // Labels match case-insensitively under the current culture. A label from
@@ -373,11 +373,16 @@ namespace TellaLin.Business.Client
                             userProfileData.Defaults.PreviousSickdays = previousSickdays;
                         }
                         break;
-                    // The split depends on AnnualLeaveAsDays as it stands at this point. It uses
-                    // the row's own value only if that column comes earlier in the header order,
-                    // and the default of 30 otherwise.
+                    // The split uses the row's own AnnualLeaveAsDays wherever that column stands
+                    // in the header order, and the default of 30 where the row has none.
                     case UserProfileColumn.PreviousLeaveAsDays:
                         double previousLeaveAsDays;
+                        var annualLeaveIndex = Array.IndexOf(headerColumnArray, UserProfileColumn.AnnualLeaveAsDays);
+                        double rowAnnualLeaveAsDays;
+                        if (annualLeaveIndex >= 0 && annualLeaveIndex < headerAndValueLength && double.TryParse(valueArray[annualLeaveIndex], out rowAnnualLeaveAsDays))
+                        {
+                            userProfileData.Details.AnnualLeaveAsDays = rowAnnualLeaveAsDays;
+                        }
                         if (double.TryParse(valueArray[columnIndex], out previousLeaveAsDays))
                         {
                             // If the total covers the annual leave, the surplus is stored as

@@ -22,10 +22,9 @@ namespace TellaLin.Business.Client.SalaryExportService
                 throw new ArgumentNullException(nameof(datevExport));
             }
 
-            // Only fixed-contract users with a positive salary produce a line. The personnel
-            // number is not checked here, so an empty one passes through. A null summaries
-            // argument throws inside the LINQ call.
-            return summaries.Where(up => up.WorkContract == WorkContract.Fixed && up.Salary > 0.0)
+            // Only fixed-contract users with a personnel number and a positive salary produce a
+            // line. A null summaries argument throws inside the LINQ call.
+            return summaries.Where(up => up.WorkContract == WorkContract.Fixed && up.Salary > 0.0 && !string.IsNullOrEmpty(up.PersonnelNumber))
                 .Select(us => new CostCenterEntry(
                     // Leistung der Kostenstelle immer "Leere Kst./Zentrale"
                     string.Empty,
