@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Web.Mvc;
 using System.Net;
 using System.Xml.Linq;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using PrilaVia.Data;
 using PrilaVia.Utils;
@@ -56,7 +57,7 @@ namespace TellaLin.Web.Infrastructure.Controller
         private const string ORIGIN = "Account Controller";
         private const string BACKGROUND_USER = "tp_background";
         private const int KEY_LENGTH = 6;
-        static Dictionary<string, Guid> UnlockKeys { get; } = new Dictionary<string, Guid>();
+        static ConcurrentDictionary<string, Guid> UnlockKeys { get; } = new ConcurrentDictionary<string, Guid>();
 
 
         protected AccountControllerBase(string moduleUrl,
@@ -207,7 +208,7 @@ namespace TellaLin.Web.Infrastructure.Controller
                 var faultMessage = string.Empty;
 
                 permissions = GetPermissions(out fault, userInfo.TpAuthentication.CustomerToken, userInfo.TpAuthentication.TpUser);
-                if (StaticServiceCallHelper.EvaluateFault(fault, (fault != null), ref faultMessage))
+                if (!StaticServiceCallHelper.EvaluateFault(fault, permissions != null, ref faultMessage))
                 {
                     ViewData.ModelState.AddModelError("common", faultMessage);
                     return RedirectToAction("LogOn", new { returnUrl });
@@ -404,14 +405,14 @@ namespace TellaLin.Web.Infrastructure.Controller
                 var newPwd = CreateKey();
 
                 TpFault fault;
-                SendNewPasswordByMail(logonName, newPwd, out fault);
+                ResetUserPassword(logonName, newPwd, out fault);
                 if (fault == null)
-                    ResetUserPassword(logonName, newPwd, out fault);
+                    SendNewPasswordByMail(logonName, newPwd, out fault);
 
                 if (fault != null)
                     return View(new BaseModel<TSessionStore> { Exception = fault.Message });
 
-                UnlockKeys.Remove(logonName);
+                UnlockKeys.TryRemove(logonName, out storedMagicKey);
 
                 return RedirectToAction("ResetPasswordSuccess");
             }
@@ -468,7 +469,7 @@ namespace TellaLin.Web.Infrastructure.Controller
             {
                 try
                 {
-                    if (UnlockKeys.ContainsKey(logonName)) UnlockKeys.Remove(logonName);
+                    UnlockKeys.TryRemove(logonName, out _);
 
                     UserProfileDto userProfile = null;
                     AuthenticationService(s =>
@@ -490,7 +491,7 @@ namespace TellaLin.Web.Infrastructure.Controller
                         return new TpFault(Account.UserHasNoEmail);
 
                     var key = Guid.NewGuid();
-                    UnlockKeys.Add(logonName, key);
+                    UnlockKeys[logonName] = key;
 
                     var url = Url.Action("ResetPassword", "Account", new
                     {
@@ -624,6 +625,7 @@ namespace TellaLin.Web.Infrastructure.Controller
         [HttpPost]
         public ActionResult ChangePassword(ChangePasswordModel<TSessionStore> model)
         {
+            if (SessionStore.TpAuthentication == null) return RedirectToAction("LogOff");
             if (ModelState.IsValid)
             {
                 bool isSecured = false;
