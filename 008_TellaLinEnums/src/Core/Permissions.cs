@@ -456,7 +456,6 @@ namespace TellaLin.Enums.Core
             CAN_EXPORT_TASKS,
             CAN_RESTRICTEDEDIT_TIMEENTRIES,
             CAN_ACCESS_TIMEENTRIES,
-            CAN_DOWNLOAD_TIMEENTRIES,
             CAN_REPORT_TIMEENTRIES,
             CAN_REPORT_TIMEACCOUNTS,
             CAN_ACCESS_TIMEACCOUNT,
