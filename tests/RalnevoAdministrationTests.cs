@@ -91,6 +91,7 @@ namespace TellaLin.Tests
         public void SettingsAreStoredAndLoaded()
         {
             var settings = client.LoadRalnevoSettings(admin, out var fault);
+            Assert.True(settings.UserCanOnlyBookInBetweenJoiningAndLeaving && settings.UserCanNotBookOnPlannedAbsence);
             settings.DefaultProjectId = Website;
             settings.TransponderLengthOfId = 6;
             settings.KarenzzeitBeiAnmeldung = 5;

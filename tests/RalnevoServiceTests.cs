@@ -101,14 +101,15 @@ namespace TellaLin.Tests
         }
 
         [Fact]
-        public void SearchTextSkipsRowsWithEmptyColumns()
+        public void ArchiveSearchSkipsRowsWithEmptyColumnsAndPagesNewestFirst()
         {
-            host.Database.Execute("INSERT INTO DF_ARCHIVE (ID, USAGE, TRANSPONDER_ID, LOGGED_TIME, USER_ID, USER_NAME, SERIAL, CREATED, RESULT) VALUES (@p01, 2, '0002', @p02, @p03, 'Ben Kurz', '4711', @p02, 0)", Guid.NewGuid(), DateTime.Now, new Guid("6a1d8e2c-0b6e-4a57-9a55-1f0e7c3b5a02"));
+            host.Database.Execute("INSERT INTO DF_ARCHIVE (ID, USAGE, TRANSPONDER_ID, LOGGED_TIME, USER_ID, USER_NAME, SERIAL, CREATED, RESULT) VALUES (@p01, 2, '0002', @p02, @p03, 'Ben Kurz', '4711', @p02, 0)", Guid.NewGuid(), DateTime.Now.AddHours(1), new Guid("6a1d8e2c-0b6e-4a57-9a55-1f0e7c3b5a02"));
             var client = host.Client();
 
             Assert.Equal("Ben Kurz", client.SearchArchivedTableSets(admin, out var fault, new ArchiveTableSetSearchDto { SearchValue = "kurz" }).Single().SaveAsName);
             Assert.Null(fault);
             Assert.Empty(client.SearchArchivedTableSets(admin, out fault, new ArchiveTableSetSearchDto { SearchValue = "nobody" }));
+            Assert.Equal("Ben Kurz", client.SearchArchivedTableSets(admin, out fault, new ArchiveTableSetSearchDto { UsePaging = true, PageSize = 1 }).Single().SaveAsName);
         }
 
         [Fact]

@@ -29,7 +29,7 @@ namespace TellaLin.Ralnevo.BusinessLayer
 
         public static string GetSha1Hash(string text)
         {
-            var sha1Hash = new SHA1CryptoServiceProvider();
+            using var sha1Hash = new SHA1CryptoServiceProvider();
 
             var hash   = string.Empty;
             var buffer = Encoding.ASCII.GetBytes(text ?? string.Empty);

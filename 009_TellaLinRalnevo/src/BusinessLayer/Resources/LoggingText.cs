@@ -23,11 +23,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.Resources
         /// </summary>
         public static string TimeEntryOfPreviousDayClosedDueToMissingEnd(DateTime @from, DateTime @to) => StringHelper.Translate($"!! {{{{de:Der Zeiteintrag Start {from.ToShortTimeString()} wurde um {to.ToShortTimeString()} Uhr geschlossen.}}{{en:The time entry start at {from.ToShortTimeString()} has been closed at {to.ToShortTimeString()}.}}}}", IoC.Kernel.Get<ModuleServerSettings>().CultureInfo);
         public static string TimeEntrySkipedDueToMissingStart(DateTime time) => StringHelper.Translate($"!! {{{{de:Abmeldung um {time.ToShortTimeString()} Uhr wurde ignoriert, da eine Anmeldung fehlt.}}{{en:Check-out at {time.ToShortTimeString()} ignored, because of missing check-in.}}}}", IoC.Kernel.Get<ModuleServerSettings>().CultureInfo);
-        /// <summary>
-        /// Unlike its neighbours, this returns the raw two-language block without calling
-        /// Translate, so callers receive both language variants.
-        /// </summary>
-        public static string TimeEntryUnknownUser(string serial) => $"!! {{{{de:Die Buchung mit der Ausweis-ID {serial} wurde ignoriert, da die Nummer in TellaLin nicht zugeordnet ist.}}{{en:Booking with badge ID {serial} ignored, because the number is not assigned in TellaLin.}}}}";
+        public static string TimeEntryUnknownUser(string serial) => StringHelper.Translate($"!! {{{{de:Die Buchung mit der Ausweis-ID {serial} wurde ignoriert, da die Nummer in TellaLin nicht zugeordnet ist.}}{{en:Booking with badge ID {serial} ignored, because the number is not assigned in TellaLin.}}}}", IoC.Kernel.Get<ModuleServerSettings>().CultureInfo);
         /// <summary>
         /// Non-interpolated strings use single braces for the inner language parts because no
         /// escaping is needed.

@@ -239,13 +239,15 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
             // A single channel id is taken once and reused for every probe, since each
             // ReadDeviceInfo closes its channel again.
             int channelid = DeviceManager.GetNewChannelId(connection);
+            // Set once the found terminal is being stored; a failure from then on ends the scan.
+            bool storing = false;
 
             // The outer loop runs twice, with ping timeouts of 100 ms and then 200 ms, so hosts
             // that answer slowly are only retried after the whole subnet was tried quickly.
             for (int time_out = 100; time_out <= 0xc8; time_out += 100)
             {
                 TechLogService.LogFieldContent(GetType(), "PingTime", time_out);
-                var pSender = new Ping();
+                using var pSender = new Ping();
                 for (int j = 0; j < 0x40; j++)
                 {
                     for (int i = 0; i < 4; i++)
@@ -288,13 +290,14 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
 
                             // Any stored device with the same IP address is deleted before the new
                             // one is saved, so one address is never held by two records.
+                            storing = true;
                             IEnumerable<IDevice> devices = DeviceManager.SearchDevices(connection, new DeviceSearchStub { IpAddress = device.IpAddress });
                             DeviceManager.DeleteDevices(connection, devices.Select(d => d.Id));
 
                             device = DeviceManager.SaveDevice(connection, device);
                             return device;
                         }
-                        catch (Exception)
+                        catch (Exception) when (!storing)
                         {
                             // Any failure on one address, including a host that answers but cannot
                             // be read, only skips that address so the scan goes on.

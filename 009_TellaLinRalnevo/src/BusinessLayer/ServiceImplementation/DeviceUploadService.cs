@@ -265,7 +265,8 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
 
 
             // Each item pairs the live channel (`Item1`) with the serial number the terminal
-            // reported (`Item2`). The channel is closed after the tenant loop below.
+            // reported (`Item2`). The channel is closed after the tenant loop below, also when it
+            // fails.
             foreach (var connectedDevice in DeviceCommunicator.ConnectedDeviceIterator)
             {
                 try
@@ -374,12 +375,14 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
                             }
                         }
                     }
-
-                    DeviceCommunicator.CloseConnection(connectedDevice.Item1);
                 }
                 catch (Exception x)
                 {
                     LogService.LogException(GetType(), x);
+                }
+                finally
+                {
+                    DeviceCommunicator.CloseConnection(connectedDevice.Item1);
                 }
             }
 
@@ -462,7 +465,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
             var authentication = AuthentificationHelper.CreateAuthentication(customerToken);
 
             var userSearch = new UserSearchDto { UserFiltering = UserFiltering.AllUser };
-            AutoResetEvent autoReset = new AutoResetEvent(false);
+            using AutoResetEvent autoReset = new AutoResetEvent(false);
             Exception returnedError = null;
 
             var ralnevoSettings = ConfigurationService.LoadRalnevoSettings(connection);
@@ -619,11 +622,11 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
                     projectUserRelations = p.ExportProjectUserRelations(out fault, authentication, projectSearch);
                 });
             });
-            // If the relation export fails, the method returns with no upload and no archive
+            // If the relation export fails, its error is thrown, with no upload and no archive
             // entry, success or error.
             if (!StaticServiceCallHelper.EvaluateFault(fault, success, ref errorMsg))
             {
-                return;
+                throw new Exception(errorMsg);
             }
 
             foreach (var transponder in transponderList)

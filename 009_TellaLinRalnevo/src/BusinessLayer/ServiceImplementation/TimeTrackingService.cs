@@ -461,7 +461,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
                 {
                     rawDataset.ProjectId = project.Id;
                     // The task code is matched only within the found project's tasks, and only if
-                    // no task id was sent.
+                    // no task id was sent; a sent task id is found in the same tasks.
                     if (rawDataset.TaskId == Guid.Empty && !string.IsNullOrEmpty(rawDataset.TaskBarcode))
                     {
                         task = project.TaskList.FirstOrDefault(t => t.TaskCode == rawDataset.TaskBarcode);
@@ -469,6 +469,10 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
                         {
                             rawDataset.TaskId = task.Id;
                         }
+                    }
+                    else if (rawDataset.TaskId != Guid.Empty)
+                    {
+                        task = project.TaskList.FirstOrDefault(t => t.Id == rawDataset.TaskId);
                     }
 
                     if (project.Customer != null)

@@ -167,6 +167,8 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
                         || t.TransponderId.Contains(search.SearchValue));
                 }
 
+                query = query.OrderByDescending(t => t.LoggedTime);
+
                 if (search.FirstRow > 0)
                 {
                     query = query.Skip(search.FirstRow);
@@ -178,8 +180,6 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
                 {
                     query = query.Take(search.LastRow - search.FirstRow);
                 }
-
-                query = query.OrderByDescending(t => t.LoggedTime);
 
                 // Materialised here because the mapper is disposed when ctx is.
                 return query.ToList();

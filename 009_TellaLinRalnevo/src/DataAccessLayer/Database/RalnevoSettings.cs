@@ -60,7 +60,9 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
             return new RalnevoSettings
             {
                 RoundPrecisionInMinutes = 1,
-                TransponderLengthOfId = 4
+                TransponderLengthOfId = 4,
+                UserCanOnlyBookInBetweenJoiningAndLeaving = true,
+                UserCanNotBookOnPlannedAbsence = true
             };
         }
     }

@@ -195,7 +195,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Device
             // The ping uses its own fixed 4000 ms timeout, independent of the connection timeout.
             // A null reply is not treated as a failure, so only a non-success status stops the
             // connect.
-            var ping = new Ping();
+            using var ping = new Ping();
             var result = ping.Send(ipAddress, 4000);
             if (result != null && result.Status != IPStatus.Success)
             {
@@ -747,7 +747,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Device
             // count.
             var encoding = Encoding.GetEncoding(encodingName);
             // The buffer starts zero-filled. Any field value shorter than its declared width is
-            // therefore padded with zero bytes.
+            // therefore padded with zero bytes; a longer one is cut at its width.
             var bytes = new byte[table.Length * lines.Count()];
             var target = new StringBuilder();
 
@@ -767,7 +767,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Device
                 for (int j = 0; j < items.Length; j++)
                 {
                     var itemBytes = encoding.GetBytes(items[j]);
-                    itemBytes.CopyTo(bytes, start + offset);
+                    Array.Copy(itemBytes, 0, bytes, start + offset, Math.Min(itemBytes.Length, table.Fields[j].Length));
 
                     offset += table.Fields[j].Length;
                 }
@@ -986,7 +986,10 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Device
             // Reverses the year split used by SetSystemTime. Bytes 20 and 24 give 20 * 100 + 24 =
             // 2024.
             var time = new byte[7];
-            DFComDLL.DFCComGetTime(channelId, DEVICE_ID, time);
+            if (DFComDLL.DFCComGetTime(channelId, DEVICE_ID, time) == 0)
+            {
+                throw new CommonDeviceException("Could not read the device's time.");
+            }
             return new DateTime(((time[0] * 100) + time[1]), time[2], time[3], time[4], time[5], time[6]);
         }
     }

@@ -140,7 +140,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Device
 
                 if (Enumerable.Contains(queryString.AllKeys, "Temperatur"))
                 {
-                    tableSetStub.Temperature = queryString["Temperatur"].Replace("°", "°");
+                    tableSetStub.Temperature = queryString["Temperatur"].Replace("Ω", "°");
                 }
 
                 int state;

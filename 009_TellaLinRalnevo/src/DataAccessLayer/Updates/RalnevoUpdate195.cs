@@ -13,15 +13,16 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Updates
         public RalnevoUpdate195(ITechLogService techLogService) : base("Ralnevo", techLogService) { }
 
         /// <summary>
-        /// No database-type filter here, so both Access and SQL Server databases at 1.80 take this
-        /// step.
+        /// SQL Server databases at 1.80 take this step, and so do Access databases at 1.00, which
+        /// skip the 1.50 to 1.80 steps.
         /// </summary>
         public override bool CheckUpdateVersion(string connection)
         {
 			var tpConnection = new TellaLinConnection(connection);
             var version = GetAppVersion(tpConnection);
-            // Runs only when the stored version is exactly "1.80", so the steps chain in order.
-            return (version != null && version.Version == "1.80");
+            // Runs only when the stored version is exactly the one the previous step leaves, so the
+            // steps chain in order.
+            return (version != null && version.Version == (tpConnection.TpDatabaseType == TpDatabaseType.Access ? "1.00" : "1.80"));
         }
 
         protected override string GetSqlScript(TpDatabaseType dbType)
