@@ -53,10 +53,10 @@ namespace TellaLin.UIDataModel.INSoftware
             rv += string.Format("{0:HH:mm}{1:HH:mm}", WorkTimeStart, WorkTimeEnd);
          else
             rv += string.Empty.PadLeft(10);
-         // A duration such as 7.5 is written as "7.50" padded to 15 characters. Blanks keep the
-         // width when it is absent.
+         // A duration such as 7.5 is written as "7.50", with a dot in any culture, padded to 15
+         // characters. Blanks keep the width when it is absent.
          if (WorkTime != null)
-            rv += $"{WorkTime,-15:0.00}";
+            rv += FormattableString.Invariant($"{WorkTime,-15:0.00}");
          else
             rv += string.Empty.PadLeft(15);
          rv += $"{TaskId,-20}{ProjectId,-13}";
