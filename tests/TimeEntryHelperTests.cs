@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using TellaLin.Dao.TimeEntries;
 using TellaLin.Enums.Settings;
 using TellaLin.Enums.TimeEntries;
@@ -41,8 +43,25 @@ namespace TellaLin.Tests
         {
             Assert.Equal("7:30", TimeEntryHelper.ToString(7.5, ViewingSystem.System60));
             Assert.Equal(7.5, TimeEntryHelper.ToValue("7:30", ViewingSystem.System60));
+            Assert.Equal(-1.5, TimeEntryHelper.ToValue(TimeEntryHelper.ToString(-1.5, ViewingSystem.System60), ViewingSystem.System60));
             Assert.Equal(" ", TimeEntryHelper.ToString(0, ViewingSystem.System60));
             Assert.Equal(TimeEntryType.Leave, TimeEntryHelper.ToTimeEntryType(TimeEntryType.Leave.ToTimeEntryUsage()));
+        }
+
+        [Fact]
+        public void DecimalHoursReadBackWhereTheUiLanguageHasAnotherSeparator()
+        {
+            var thread = Thread.CurrentThread;
+            var (culture, uiCulture) = (thread.CurrentCulture, thread.CurrentUICulture);
+            try
+            {
+                (thread.CurrentCulture, thread.CurrentUICulture) = (new CultureInfo("de-DE"), new CultureInfo("en-US"));
+                Assert.Equal(7.25, TimeEntryHelper.ToValue(TimeEntryHelper.ToString(7.25, ViewingSystem.System100), ViewingSystem.System100));
+            }
+            finally
+            {
+                (thread.CurrentCulture, thread.CurrentUICulture) = (culture, uiCulture);
+            }
         }
     }
 }

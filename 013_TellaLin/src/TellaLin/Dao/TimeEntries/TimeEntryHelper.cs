@@ -172,16 +172,16 @@ namespace TellaLin.Dao.TimeEntries
                         // Accepts "h:mm" or a bare hour count; three or more parts parse as zero.
                         string[] td = time.Split(':');
                         // Example: "7:45" gives 7 hours 45 minutes, which is 7.75.
-                        TimeSpan ts = td.Length == 2 ? new TimeSpan(int.Parse(td[0]), int.Parse(td[1]), 0) :
-                                      td.Length == 1 ? new TimeSpan(int.Parse(td[0]), 0, 0) : TimeSpan.Zero;
+                        TimeSpan ts = td.Length == 2 ? new TimeSpan(Math.Abs(int.Parse(td[0])), int.Parse(td[1]), 0) :
+                                      td.Length == 1 ? new TimeSpan(Math.Abs(int.Parse(td[0])), 0, 0) : TimeSpan.Zero;
 
-                        t = ts.TotalHours;
+                        // The sign before the hours holds for the minutes too: "-1:30" is -1.5.
+                        t = td[0].StartsWith("-") ? -ts.TotalHours : ts.TotalHours;
                         break;
 
                     case ViewingSystem.System100:
-                        // Parses with the UI culture, which is not the same culture ToString
-                        // formats with.
-                        t = double.Parse(time, System.Threading.Thread.CurrentThread.CurrentUICulture);
+                        // Parses with the culture ToString formats with.
+                        t = double.Parse(time, System.Threading.Thread.CurrentThread.CurrentCulture);
                         break;
                 }
             }
