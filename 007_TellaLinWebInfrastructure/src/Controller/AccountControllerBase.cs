@@ -405,9 +405,9 @@ namespace TellaLin.Web.Infrastructure.Controller
                 var newPwd = CreateKey();
 
                 TpFault fault;
-                ResetUserPassword(logonName, newPwd, out fault);
+                SendNewPasswordByMail(logonName, newPwd, out fault);
                 if (fault == null)
-                    SendNewPasswordByMail(logonName, newPwd, out fault);
+                    ResetUserPassword(logonName, newPwd, out fault);
 
                 if (fault != null)
                     return View(new BaseModel<TSessionStore> { Exception = fault.Message });
