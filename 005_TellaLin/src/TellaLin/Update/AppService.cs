@@ -131,7 +131,7 @@ namespace TellaLin.Update
 					}
 
 					var baseUrl = new Uri(configuration.ApplicationBaseUrl);
-					StartOptions startOptions = new StartOptions($"{baseUrl.Scheme}://{IpAddressEvaluator.GetLocalIpAddress()}");
+					StartOptions startOptions = new StartOptions($"{baseUrl.Scheme}://{IpAddressEvaluator.GetLocalIpAddress()}:{ServiceSettings.AuthenticationPort}");
 
 					AuthenticationHost = WebApp.Start(startOptions, builder =>
 					{

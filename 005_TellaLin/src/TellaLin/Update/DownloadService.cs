@@ -35,7 +35,7 @@ public class DownloadService : IDownloadService
 
 		try
 		{
-			var client = new WebClient();
+			using var client = new WebClient();
 			if (appSettings.UseProxy)
 			{
 				var proxy = new WebProxy(appSettings.ProxyServer, appSettings.ProxyPort)

@@ -114,7 +114,7 @@ namespace TellaLin.Update
 							if ((webEx.Status == WebExceptionStatus.ProtocolError)
 							    && (((HttpWebResponse)webEx.Response).StatusCode == HttpStatusCode.InternalServerError))
 							{
-								var iisResetProcess = new Process() { StartInfo = new ProcessStartInfo("iisreset") };
+								using var iisResetProcess = new Process() { StartInfo = new ProcessStartInfo("iisreset") };
 								if (iisResetProcess.Start())
 								{
 									// Blocks this timer callback for up to 30 minutes while the
