@@ -436,6 +436,10 @@ namespace TellaLin.Xtras.ReportService
                 }
             }
             summaries.AddRange(newSummaries);
+            // The calculated months are put in place: each user's months stay together and in
+            // order, as GetReportSummaries needs.
+            var userOrder = summaries.Select(s => s.UserId).Distinct().ToList();
+            summaries = summaries.OrderBy(s => userOrder.IndexOf(s.UserId)).ThenBy(s => s.Date).ToList();
 
             foreach (var summary in summaries)
             {
