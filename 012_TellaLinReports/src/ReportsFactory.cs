@@ -28,7 +28,7 @@ namespace TellaLin.Reports {
         }
         private static XmlDocument LoadRawReport(string fileName) {
             if (fileName.StartsWith("pack://")) {
-                var sr = new StreamReader(Application.GetResourceStream(new Uri(fileName)).Stream);
+                using var sr = new StreamReader(Application.GetResourceStream(new Uri(fileName)).Stream);
                 var x = new XmlDocument();
                 var rdlDef = sr.ReadToEnd();
                 rdlDef = rdlDef.Translate();
@@ -91,12 +91,12 @@ namespace TellaLin.Reports {
                     iterator.Current.SetValue(Thread.CurrentThread.CurrentUICulture.Name);
                 }
                 else {
-                    // No Language element was found under a Report, so an rd:Language element in
-                    // the report designer namespace is appended to the first Report instead.
+                    // No Language element was found under a Report, so a Language element in the
+                    // report definition namespace is appended to the first Report instead.
                     iterator = nav.Select("//r:Report", nsm);
                     if (iterator.MoveNext()) {
-                        iterator.Current.AppendChildElement("rd", "Language",
-                            "http://schemas.microsoft.com/SQLServer/reporting/reportdesigner",
+                        iterator.Current.AppendChildElement(null, "Language",
+                            sect.ReportDefinition,
                             Thread.CurrentThread.CurrentUICulture.Name);
                     }
                 }
