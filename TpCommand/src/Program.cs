@@ -139,9 +139,9 @@ namespace TpCommand
 			AddArgument("encoding", SetEncoding, Unpack(reader.GetRegisteredString(this, Resources.Help_SetEncoding)));
 
 			AddCommand("csvimport", ImportCsvFile, Unpack(reader.GetRegisteredString(this, Resources.Help_CsvImport)));
-			AddCommand("recalcAll", FixUpdate270, "Neuberechnen aller Mitarbeiterprofile");
+			AddCommand("recalcAll", RecalculateAll, "Neuberechnen aller Mitarbeiterprofile");
 		}
-		void FixUpdate270()
+		void RecalculateAll()
 		{
 			ValidateConnection();
 			if (!Thread.CurrentPrincipal.IsInRole("core@administrate"))
