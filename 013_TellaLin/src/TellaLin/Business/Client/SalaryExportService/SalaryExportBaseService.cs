@@ -14,12 +14,12 @@ namespace TellaLin.Business.Client.SalaryExportService
         /// <summary>
         /// Converts a SummaryDto to a semantic list of <see cref="CostCenterEntry"/>s.
         /// </summary>
-        public List<CostCenterEntry> MapSalaryToCostCenterEntries(SalaryExportDto datevExport, IEnumerable<IReportSummary> summaries)
+        public List<CostCenterEntry> MapSalaryToCostCenterEntries(SalaryExportDto salaryExport, IEnumerable<IReportSummary> summaries)
         {
-            // The guard covers only datevExport. summaries is used without a null check.
-            if (datevExport == null)
+            // The guard covers only salaryExport. summaries is used without a null check.
+            if (salaryExport == null)
             {
-                throw new ArgumentNullException(nameof(datevExport));
+                throw new ArgumentNullException(nameof(salaryExport));
             }
 
             // Only fixed-contract users with a personnel number and a positive salary produce a
@@ -28,7 +28,7 @@ namespace TellaLin.Business.Client.SalaryExportService
                 .Select(us => new CostCenterEntry(
                     // Leistung der Kostenstelle immer "Leere Kst./Zentrale"
                     string.Empty,
-                    datevExport.FixedSalaryTypeNo,
+                    salaryExport.FixedSalaryTypeNo,
                     us.PersonnelNumber,
                     us.Salary))
                 .ToList();
@@ -62,20 +62,20 @@ namespace TellaLin.Business.Client.SalaryExportService
             summaries = summaries.Where(up => !string.IsNullOrEmpty(up.PersonnelNumber));
 
             // Summaries paid by wage
-            var timeEntriesAsWages = summaries
+            var summariesAsWages = summaries
                 .Where(up => up.WorkContract == WorkContract.Fixed || up.WorkContract == WorkContract.Temporary || up.WorkContract == WorkContract.FixedMinijob)
                 .ToList();
 
             // Summaries whose sickness and leave are exported separately
-            var timeEntriesNotPaidBySickLeave = timeEntriesAsWages
+            var summariesNotPaidBySickLeave = summariesAsWages
                 .Where(up => up.WorkContract == WorkContract.Temporary || up.WorkContract == WorkContract.FixedMinijob).ToList();
 
             // Summaries of temporary employees
-            var timeEntriesAsWagesOfTemps = timeEntriesAsWages
+            var summariesAsWagesOfTemps = summariesAsWages
                 .Where(up => up.WorkContract == WorkContract.Temporary).ToList();
 
             // Negative overtime without paid time
-            var paidTemporaryEntries = timeEntriesNotPaidBySickLeave
+            var paidTemporaryEntries = summariesNotPaidBySickLeave
                 .Where(s => s.PaidTime == null)
                 .Select(s => new CostCenterEntry(
                     // Leistung der Kostenstelle immer "Leere Kst./Zentrale"
@@ -87,7 +87,7 @@ namespace TellaLin.Business.Client.SalaryExportService
                 .ToList();
 
             // Sickness
-            var paidSickEntries = timeEntriesNotPaidBySickLeave
+            var paidSickEntries = summariesNotPaidBySickLeave
                 .Select(s => new CostCenterEntry(
                     // Leistung der Kostenstelle immer "Leere Kst./Zentrale"
                     string.Empty,
@@ -97,7 +97,7 @@ namespace TellaLin.Business.Client.SalaryExportService
                 .ToList();
 
             // Leave
-            var paidLeaveEntries = timeEntriesNotPaidBySickLeave
+            var paidLeaveEntries = summariesNotPaidBySickLeave
                 .Select(s => new CostCenterEntry(
                     // Leistung der Kostenstelle immer "Leere Kst./Zentrale"
                     string.Empty,
@@ -107,7 +107,7 @@ namespace TellaLin.Business.Client.SalaryExportService
                 .ToList();
 
             // Special Leave
-            var paidSpecialLeaveEntries = timeEntriesNotPaidBySickLeave
+            var paidSpecialLeaveEntries = summariesNotPaidBySickLeave
                 .Select(s => new CostCenterEntry(
                     // Leistung der Kostenstelle immer "Leere Kst./Zentrale"
                     string.Empty,
@@ -117,7 +117,7 @@ namespace TellaLin.Business.Client.SalaryExportService
                 .ToList();
 
             // Bank holiday reported in hours
-            var bankHolidayInHoursEntries = timeEntriesAsWagesOfTemps
+            var bankHolidayInHoursEntries = summariesAsWagesOfTemps
                 .Select(s => new CostCenterEntry(
                     // Leistung der Kostenstelle ist immer Leere Kst./Zentrale
                     string.Empty,
@@ -128,7 +128,7 @@ namespace TellaLin.Business.Client.SalaryExportService
                 .ToList();
 
             // Paid overtime, not for forecasts
-            var paidOvertimeEntries = isForecast ? new List<CostCenterEntry>() : timeEntriesAsWages
+            var paidOvertimeEntries = isForecast ? new List<CostCenterEntry>() : summariesAsWages
                 .Where(s => s.DecreasePaidTime == 0)
                 .Select(s => new CostCenterEntry(
                     // Leistung der Kostenstelle immer "Leere Kst./Zentrale"
@@ -140,7 +140,7 @@ namespace TellaLin.Business.Client.SalaryExportService
                 .ToList();
 
             // Decreased paid time
-            var overtimesforTemps = timeEntriesAsWages.Select(s => new CostCenterEntry(
+            var decreasedPaidTimeEntries = summariesAsWages.Select(s => new CostCenterEntry(
                 // Leistung der Kostenstelle ist immer Leere Kst./Zentrale
                 string.Empty,
                 s.DefaultHourlyWageTypeNo ?? salaryExport.HourlyWageTypeNo,
@@ -150,7 +150,7 @@ namespace TellaLin.Business.Client.SalaryExportService
                 .ToList();
 
             // Difference between overtime and calculated overtime
-            var negativeSumOvertimesforTemps = timeEntriesNotPaidBySickLeave.Select(s => new CostCenterEntry(
+            var overtimeDifferenceEntries = summariesNotPaidBySickLeave.Select(s => new CostCenterEntry(
                 // Leistung der Kostenstelle ist immer Leere Kst./Zentrale
                 string.Empty,
                 s.DefaultHourlyWageTypeNo ?? salaryExport.HourlyWageTypeNo,
@@ -160,7 +160,7 @@ namespace TellaLin.Business.Client.SalaryExportService
                 .ToList();
 
             // Unpaid Work
-            var unpaidWorkEntries = timeEntriesNotPaidBySickLeave
+            var unpaidWorkEntries = summariesNotPaidBySickLeave
                 .Where(s => s.PaidTime.HasValue)
                 .Select(s => new CostCenterEntry(
                     // Leistung der Kostenstelle immer "Leere Kst./Zentrale"
@@ -180,8 +180,8 @@ namespace TellaLin.Business.Client.SalaryExportService
                 .Concat(paidSpecialLeaveEntries)                                        // Sonderurlaub
                 .Concat(bankHolidayInHoursEntries)                                      // Feiertag in Stunden
                 .Concat(paidOvertimeEntries)                                            // Bezahlte Überstunden
-                .Concat(negativeSumOvertimesforTemps)
-                .Concat(overtimesforTemps)
+                .Concat(overtimeDifferenceEntries)
+                .Concat(decreasedPaidTimeEntries)
                 .Concat(unpaidWorkEntries)                                              // Unbezahlte Zeit
                 .ToList();
         }
@@ -193,11 +193,11 @@ namespace TellaLin.Business.Client.SalaryExportService
         /// Thrown if <paramref name="timeEntries"/> does not lie within a single month,
         /// or <paramref name="summaries"/> does not match the users inside <paramref name="timeEntries"/>.
         /// </exception>
-        public List<CostCenterEntry> MapWorkToCostCenterEntries(SalaryExportDto datevExport, IEnumerable<IReportTimeEntry> timeEntries, IEnumerable<IReportSummary> summaries)
+        public List<CostCenterEntry> MapWorkToCostCenterEntries(SalaryExportDto salaryExport, IEnumerable<IReportTimeEntry> timeEntries, IEnumerable<IReportSummary> summaries)
         {
-            if (datevExport == null)
+            if (salaryExport == null)
             {
-                throw new ArgumentNullException(nameof(datevExport));
+                throw new ArgumentNullException(nameof(salaryExport));
             }
 
             // Null inputs are treated as empty. The lists are materialized so the checks and the
@@ -258,14 +258,14 @@ namespace TellaLin.Business.Client.SalaryExportService
                 {
                     // This branch is reached only by Freelancer users, since the join keeps just
                     // Temporary, Freelancer and FixedMinijob.
-                    hourlyWageType = datevExport.TemporaryHourlyWageTypeNo;
+                    hourlyWageType = salaryExport.TemporaryHourlyWageTypeNo;
                 }
 
                 // user's default hourly wage type
                 else
                 {
                     // A user's default wage type overrides the export-wide hourly wage type.
-                    hourlyWageType = t.User.DefaultHourlyWageTypeNo ?? datevExport.HourlyWageTypeNo;
+                    hourlyWageType = t.User.DefaultHourlyWageTypeNo ?? salaryExport.HourlyWageTypeNo;
                 }
 
                 return new CostCenterEntry(
