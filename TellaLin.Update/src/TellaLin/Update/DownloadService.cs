@@ -23,7 +23,7 @@ public class DownloadService : IDownloadService
 	{
 		techLogService.LogMethodInvocation(GetType(), nameof(DownloadFile), downloadUrl, targetFile);
 
-		if (File.Exists(targetFile) && new FileInfo(targetFile).Length > 2048) // m√∂gliche Errormessageausgabent durch Server
+		if (File.Exists(targetFile) && new FileInfo(targetFile).Length > 2048) // mögliche Errormessageausgaben durch Server
 		{
 			if (!string.IsNullOrEmpty(statusFile))
 			{
