@@ -14,7 +14,7 @@ using TellaLin.Ralnevo.DataAccessLayer;
 using TellaLin.Ralnevo.DataAccessLayer.Database;
 using TellaLin.Ralnevo.DataAccessLayer.Device;
 using TellaLin.Ralnevo.Enums;
-using TellaLin.Ralnevo.TpRalnevoBusinessLayer.BusinessLayer.Resources;
+using TellaLin.Ralnevo.BusinessLayer.Resources;
 
 namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
 {

@@ -1,4 +1,4 @@
-namespace TellaLin.Ralnevo.TpRalnevoBusinessLayer.BusinessLayer.Resources
+namespace TellaLin.Ralnevo.BusinessLayer.Resources
 {
     /// <summary>The module's error texts.</summary>
     public static class DfExceptions

@@ -53,9 +53,9 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Database
                 {
                     // Matches on the start of the user name, ignoring case and surrounding blanks
                     // on both sides.
-                    var selmUsers = prov.Users.Where(u => u.UserName.Trim().ToUpper().StartsWith(searchFields.UserName.Trim().ToUpper()));
+                    var matchingUsers = prov.Users.Where(u => u.UserName.Trim().ToUpper().StartsWith(searchFields.UserName.Trim().ToUpper()));
                     search = search.Join(
-                         selmUsers,
+                         matchingUsers,
                          s => s.UserId,
                          u => u.Id,
                         (s, u) => s);

@@ -10,9 +10,9 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Device
         /// <summary>
         /// Evaluates the state which results from an entrance request. All possible codes are mapped to a text representation.
         /// </summary>
-        /// <param name="state2">the state code</param>
+        /// <param name="stateCode">the state code</param>
         /// <returns>the message followed by the state code</returns>
-        public static string EvaluateStateMessage(int state2)
+        public static string EvaluateStateMessage(int stateCode)
         {
             Func<int, string> evaluateState = state =>
                 {
@@ -197,7 +197,7 @@ namespace TellaLin.Ralnevo.DataAccessLayer.Device
                     }
                 };
 
-            return string.Format("{0} ({1})", evaluateState(state2), state2);
+            return string.Format("{0} ({1})", evaluateState(stateCode), stateCode);
         }
     }
 }

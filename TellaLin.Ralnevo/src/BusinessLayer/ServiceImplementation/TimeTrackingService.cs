@@ -1041,14 +1041,14 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
             var div = new XElement("div");
             // Sections are grouped by covered user name, so two users with the same name share one
             // heading.
-            foreach (var threeGroup in messagesByLeader.ToLookup(m => m.Item1.CoveredUserName))
+            foreach (var messagesOfUser in messagesByLeader.ToLookup(m => m.Item1.CoveredUserName))
             {
-                var h2 = new XElement("h2", threeGroup.Key);
+                var h2 = new XElement("h2", messagesOfUser.Key);
                 div.Add(h2);
                 // Each date heading is inserted directly after the user heading, so later
                 // insertions appear above earlier ones. Looping over the dates in descending order
                 // therefore lists them ascending in the output.
-                foreach (var group in threeGroup.ToLookup(m => m.Item2.DateAndTime.Date).OrderByDescending(m => m.Key))
+                foreach (var group in messagesOfUser.ToLookup(m => m.Item2.DateAndTime.Date).OrderByDescending(m => m.Key))
                 {
                     var h4 = new XElement("h4", group.Key.ToShortDateString());
                     h2.AddAfterSelf(h4);

@@ -513,7 +513,7 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
 
             // Only badges valid for this device whose users the service reports as authorized. If
             // the user lookup faults, this list is empty.
-            transponders = GetTransponder(connection, ralnevoSettings, customerToken, (ITransponderStorage)TransponderStorage, device).ToList();
+            transponders = GetTransponder(connection, ralnevoSettings, customerToken, TransponderStorage, device).ToList();
 
             // Info texts valid today for these badge owners are queried twice: once for texts
             // valid on all devices and once for texts limited to selected devices. The two results
@@ -528,12 +528,12 @@ namespace TellaLin.Ralnevo.BusinessLayer.ServiceImplementation
                 ValidUntil = TimeHelper.Today,
             };
             searchStub.DeviceContext = ValidFor.ValidForAll;
-            var deviceUsers = ((IInfotextStorage)TextStorage).SearchInfotexts(connection, searchStub).ToList();
+            var textsForAllDevices = TextStorage.SearchInfotexts(connection, searchStub).ToList();
 
             searchStub.DeviceContext = ValidFor.ValidForSelected;
-            var userUsers = ((IInfotextStorage)TextStorage).SearchInfotexts(connection, searchStub).ToList();
+            var textsForSelectedDevices = TextStorage.SearchInfotexts(connection, searchStub).ToList();
 
-            infoTexts = deviceUsers.Concat(userUsers).DistinctBy(text => text.Id).ToList();
+            infoTexts = textsForAllDevices.Concat(textsForSelectedDevices).DistinctBy(text => text.Id).ToList();
 
             List<ProjectDto> projectsAsync = null;
 

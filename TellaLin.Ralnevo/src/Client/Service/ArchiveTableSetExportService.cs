@@ -6,7 +6,7 @@ using PrilaVia.Utils.IoC;
 using TellaLin.Ralnevo.Client.Service.Interfaces;
 using TellaLin.Ralnevo.Entities;
 using TellaLin.Ralnevo.Enums;
-using TellaLin.Ralnevo.TellaLin.Ralnevo.Client.Resources;
+using TellaLin.Ralnevo.Client.Resources;
 using TellaLin.Enums.Settings;
 using TellaLin.Wpf.Common.UI.Service;
 
