@@ -549,15 +549,13 @@ namespace TellaLin.Xtras.ReportService
             }
             else if (Thread.CurrentPrincipal.IsInRole("projects@report"))
             {
-                IProjectService service = Factory.ProjectService;
-                ITellaLinConnection connection1 = connection;
                 ProjectSearch projectSearch = new ProjectSearch()
                 {
                     ProjectIds = filterCriteria.FilterProjects ? filterCriteria.FilteredProjects.Select(p => p.Id).ToList() : null,
                     EnrichWithTasks = true,
                     ActiveProjects = true
                 };
-                projects = service.SearchAuthorizedProjects(connection1, projectSearch, ApplicationHelper.Principal.Value);
+                projects = Factory.ProjectService.SearchAuthorizedProjects(connection, projectSearch, ApplicationHelper.Principal.Value);
                 projects.RemoveAll(project => (project.ProjectName == "NN"));
             }
 
@@ -584,8 +582,7 @@ namespace TellaLin.Xtras.ReportService
 
             foreach (var userId in userIds)
             {
-                var searchItem = userId;
-                var projection = rangeProjections?.Find(match => match.UserId == searchItem);
+                var projection = rangeProjections?.Find(match => match.UserId == userId);
 
                 if (projection == null)
                 {
