@@ -51,9 +51,7 @@ namespace TellaLin.HolidayEditor
         {
             // Builds a throwaway instance only to read its runtime type, which serves as the
             // clipboard format key.
-            HolidayClipboardData myClipboardData = new HolidayClipboardData();
-
-            return myClipboardData.GetType();
+            return new HolidayClipboardData().GetType();
         }
 
         /// <summary>
