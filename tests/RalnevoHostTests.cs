@@ -90,8 +90,7 @@ namespace TellaLin.Tests
 
             Assert.Equal("4721", client.UpdateAllPzeMaster(ModuleHost.As("admin", "admin"), out var fault).Single().SerialNr);
             Assert.Null(fault);
-            Assert.True(Within(15, () => File.Exists(lists)));
-            Assert.Contains("0001\tAnna Berg", File.ReadAllText(lists));
+            Assert.True(Within(15, () => File.Exists(lists) && File.ReadAllText(lists).Contains("0001\tAnna Berg")));
         }
 
         [Fact]
@@ -100,9 +99,9 @@ namespace TellaLin.Tests
             var records = Path.Combine(host.Terminal, "records.txt");
             File.WriteAllLines(records, new[] { "PZE\tAusweis_NR=0001\tDatumUhrzeit=2026-12-14_08:00:00\tKennung=K", "PZE\tAusweis_NR=0001\tDatumUhrzeit=2026-12-14_16:30:00\tKennung=G" });
 
-            Assert.True(Within(15, () => File.ReadAllText(records).Trim().Length == 0));
             using (var mapper = OBM.CreateMapper(new TellaLinConnection(host.Database.ConnectionString)))
             {
+                Assert.True(Within(15, () => File.ReadAllText(records).Trim().Length == 0 && mapper.Query<TimeEntry>().Any(stored => stored.LogoffTime > stored.LogonTime)));
                 var entry = mapper.Query<TimeEntry>().Single();
                 Assert.Equal(Anna, entry.UserId.ToString());
                 Assert.Equal(new DateTime(2026, 12, 14, 8, 0, 0), entry.LogonTime);
